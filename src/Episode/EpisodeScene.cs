@@ -72,7 +72,7 @@ namespace Scenes.Episode
             yield return sceneAssets.LoadAssetsFromBundle(AssetBundles.Paths.char_chip_icon, vo.episode.ChipIconNames, typeof(Sprite));
 
             // A missing reward, or one of type None, needs no assets.
-            if (vo.reward != null && vo.reward.content_type != contentType.None)
+            if (vo.reward != null && vo.reward.content_type != RewardType.None)
             {
                 yield return RewardVO.LoadAssets(sceneAssets, new System.Collections.Generic.List<RewardVO>() { vo.reward });
             }

@@ -290,6 +290,7 @@ namespace Scenes.Home
 
             playerInfo.Init(() => { Scenes.Profile.ProfileScene.Load(App.core.player.id); });
             playerInfo.SetInfo(sceneAssets.Find<Sprite>(App.core.player.title.icon_path));
+            infoButton.SetListener(OnClickInfoButton);
             presentButton.SetListener(OnClickPresentButton);
             configButton.SetListener(OnClickConfigButton);
             catalogButton.SetListener(Scenes.Catalog.CatalogScene.Load);

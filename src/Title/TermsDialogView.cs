@@ -14,6 +14,9 @@ namespace Scenes.Title
         [SerializeField]
         private Button agreeButton;
 
+        [SerializeField]
+        private Button termsButton;
+
         #region Method
 
         public void Init(UnityEngine.Events.UnityAction onClickAgree)
@@ -26,6 +29,8 @@ namespace Scenes.Title
 
             // Agreeing does not hide the dialog; onClickAgree must call Hide if it should close.
             agreeButton.SetListener(onClickAgree);
+
+            termsButton.SetListener(OnClickTermsButton);
         }
 
         public void OnClickTermsButton()

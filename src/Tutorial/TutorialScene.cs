@@ -167,7 +167,7 @@ namespace Scenes.Tutorial
 
                         AppsFlyerManager.trackTutorial(vo.story_code);
 
-                        StoryScene.Load(vo.story_code, OnFinishStory);
+                        Scenes.Episode.EpisodeScene.Load(vo.story_code, OnFinishStory);
                         break;
                     case TutorialVO.TutorialType.Battle:
 

@@ -1,0 +1,50 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using AssetBundles;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+/// <summary>
+/// The assets a scene has loaded, cached by path. Find returns only what was loaded.
+/// </summary>
+public class SceneAssets
+{
+    readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
+
+    public T Find<T>(string path) where T : Object
+    {
+        Object asset;
+        if (path == null || !assets.TryGetValue(path, out asset)) return null;
+        return asset as T;
+    }
+
+    /// <summary>
+    /// Loads each path not loaded yet from Resources; without a type, as a prefab.
+    /// </summary>
+    public IEnumerator Load(List<string> paths, Type type = null)
+    {
+        foreach (var path in paths.Where(p => !string.IsNullOrEmpty(p) && !assets.ContainsKey(p)).Distinct())
+        {
+            assets[path] = Resources.Load(path, type ?? typeof(GameObject));
+        }
+        yield break;
+    }
+
+    public IEnumerator LoadAssetsFromBundle(string bundle, List<string> paths, Type type, Action<SceneAssets> onFinish = null)
+    {
+        foreach (var path in paths.Where(p => !string.IsNullOrEmpty(p) && !assets.ContainsKey(p)).Distinct())
+        {
+            var asset = AssetBundleManager.LoadAsset(bundle, path, type);
+            if (asset != null) assets[path] = asset;
+        }
+        if (onFinish != null) onFinish(this);
+        yield break;
+    }
+
+    public void Dispose()
+    {
+        assets.Clear();
+    }
+}

@@ -1,0 +1,10 @@
+namespace Core
+{
+    public class AppConst
+    {
+        public enum SceneType
+        {
+            Home = 1,
+        }
+    }
+}

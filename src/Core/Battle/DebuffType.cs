@@ -1,0 +1,6 @@
+namespace Core.Battle
+{
+    public enum DebuffType
+    {
+    }
+}

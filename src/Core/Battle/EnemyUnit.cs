@@ -1,0 +1,8 @@
+namespace Core.Battle
+{
+    public class EnemyUnit
+    {
+        public string name;
+        public string face_icon_path;
+    }
+}

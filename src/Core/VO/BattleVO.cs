@@ -1,0 +1,13 @@
+using System;
+
+namespace Core.VO
+{
+    /// <summary>
+    /// The battle a player is in.
+    /// </summary>
+    [Serializable]
+    public class BattleVO
+    {
+        public int dungeon_code;
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Core.VO
+{
+    [Serializable]
+    public class DungeonAchievementVO
+    {
+        public bool isCompleted;
+        public string description;
+    }
+}

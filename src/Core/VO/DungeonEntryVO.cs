@@ -1,0 +1,13 @@
+using System;
+
+namespace Core.VO
+{
+    /// <summary>
+    /// The dungeon a player has entered and not started yet.
+    /// </summary>
+    [Serializable]
+    public class DungeonEntryVO
+    {
+        public int dungeon_code;
+    }
+}

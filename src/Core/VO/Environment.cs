@@ -1,0 +1,9 @@
+namespace Core.VO
+{
+    public enum Environment
+    {
+        None,
+        Development,
+        Production,
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Core.VO
+{
+    [Serializable]
+    public class EpisodeResVO
+    {
+        public EpisodeVO episode;
+        public RewardVO reward;
+    }
+}

@@ -1,0 +1,10 @@
+namespace Core.VO
+{
+    public enum RewardType
+    {
+        None,
+        Unit,
+        UnitPiece,
+        Item,
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Core.VO
+{
+    [Serializable]
+    public class TitleVO
+    {
+        public int code;
+        public string icon_path;
+    }
+}

@@ -1,0 +1,9 @@
+namespace Faye.Transport
+{
+    /// <summary>
+    /// A request a transport has sent.
+    /// </summary>
+    public class Request
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace Scenes.Garden
+{
+    /// <summary>
+    /// The shared avatar that clothing and hair styles are swapped into.
+    /// </summary>
+    public class GardenAvatarChanger : MonoBehaviour
+    {
+        [SerializeField] Script_SpriteStudio_Root root;
+    }
+}

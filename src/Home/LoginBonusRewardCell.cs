@@ -1,0 +1,35 @@
+using Core;
+using Core.VO;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Scenes.Home
+{
+    /// <summary>
+    /// One day of a login bonus board: the reward, and the stamp once received.
+    /// </summary>
+    public class LoginBonusRewardCell : BaseScript
+    {
+        [SerializeField] Image icon;
+        [SerializeField] Text day;
+        [SerializeField] GameObject stamp;
+
+        Animator Anim
+        {
+            get { return GetComponent<Animator>(); }
+        }
+
+        public void Init(int day, RewardVO reward, Sprite icon, bool received)
+        {
+            this.day.text = day.ToString();
+            this.icon.sprite = icon;
+            stamp.SetActive(received);
+        }
+
+        public void PressStamp()
+        {
+            stamp.SetActive(true);
+            Anim.Play("Stamp");
+        }
+    }
+}

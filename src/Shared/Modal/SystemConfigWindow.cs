@@ -1,0 +1,9 @@
+namespace Shared.Modal
+{
+    /// <summary>
+    /// The settings window.
+    /// </summary>
+    public class SystemConfigWindow : BaseWindow
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using Core;
+
+namespace Scenes.Unit
+{
+    public class UnitScene : BaseScene
+    {
+        public CriAtomSource cri;
+    }
+}
