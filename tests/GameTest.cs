@@ -94,6 +94,15 @@ namespace Game.Tests
             return Find(path).GetComponent<T>();
         }
 
+        /// <summary>
+        /// Every live T, without adding one to a placeholder as GetComponent would.
+        /// </summary>
+        protected static T[] All<T>() where T : Component
+        {
+            T component = null;
+            return EnginePlayer.AllObjects().Where(go => go.TryGetComponent(out component)).Select(go => go.GetComponent<T>()).ToArray();
+        }
+
         protected static string TextAt(string path)
         {
             return Find<Text>(path).text;
@@ -110,10 +119,47 @@ namespace Game.Tests
             return EnginePlayer.Screen().ToArray();
         }
 
+        /// <summary>
+        /// The name of the last loaded scene.
+        /// </summary>
         protected static string SceneName()
         {
-            return EnginePlayer.AllObjects().Select(go => go.GetComponent<Core.BaseScene>() != null ? go.name : null)
-                .LastOrDefault(n => n != null);
+            Core.BaseScene scene;
+            return EnginePlayer.AllObjects().Where(go => go.TryGetComponent(out scene)).Select(go => go.name).LastOrDefault();
+        }
+
+        /// <summary>
+        /// The open dialog windows as "title: message".
+        /// </summary>
+        protected static string[] Dialogs()
+        {
+            return All<Shared.Modal.DialogWindow>().Where(d => d.gameObject.activeInHierarchy)
+                .Select(d => Field<Text>(d, "title").text + ": " + Field<Text>(d, "message").text)
+                .ToArray();
+        }
+
+        /// <summary>
+        /// A first launch up to the tutorial: terms agreed, game started, bundles downloaded.
+        /// </summary>
+        protected void StartAsNewPlayer()
+        {
+            Launch();
+            Tap("agreeButton");
+            Tap("gameStartButton");
+            Wait(1f);
+        }
+
+        /// <summary>
+        /// Registers through the name entry, title select and confirm views.
+        /// </summary>
+        protected void Register(string name = "ユウキ")
+        {
+            Type("textField", name);
+            Tap("inputNameView/decideButton");
+            Tap("titleCells/1/button");
+            Tap("titleSelectView/decideButton");
+            Tap("inputNameConfirmView/decideButton");
+            Wait(2f);
         }
 
         protected static T Field<T>(object target, string name)

@@ -127,7 +127,11 @@ namespace Core
             if (promise.isRejected) yield break;
             var credential = Credential.Instance;
             proxy.Post<SessionVO>("login", "user_id", credential.user_id, "token", credential.token)
-                .Done(vo => proxy.session = vo.session)
+                .Done(vo =>
+                {
+                    credential.session = vo.session;
+                    credential.Save();
+                })
                 .Catch(promise.Reject);
         }
 

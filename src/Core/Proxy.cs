@@ -22,8 +22,6 @@ namespace Core
         public readonly HomeProxy home = new HomeProxy();
         public readonly EpisodeProxy episode = new EpisodeProxy();
 
-        public string session;
-
         /// <summary>
         /// Posts the name and value pairs to the API.
         /// </summary>
@@ -45,6 +43,7 @@ namespace Core
                 uploadHandler = new UploadHandlerRaw(System.Text.Encoding.UTF8.GetBytes(json)),
                 downloadHandler = new DownloadHandlerBuffer()
             };
+            var session = Credential.Instance.session;
             if (session != null) request.SetRequestHeader("X-Session", session);
             request.SendWebRequest();
             if (request.result == UnityWebRequest.Result.Success)
