@@ -27,6 +27,7 @@ namespace Shared.Modal
                     .Done(vo =>
                     {
                         ShowCount(0);
+                        App.core.player.notification.present = false;
                         onReceiveItems(vo.event_items);
                     })
                     .Catch(App.layer.modal.ShowError);

@@ -1,0 +1,228 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
+using Core;
+using Core.VO;
+using Scenes.Home;
+using Shared.Modal;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class HomeTests : GameTest
+    {
+        HomeScene Scene
+        {
+            get { return Find<HomeScene>("Home"); }
+        }
+
+        /// <summary>
+        /// A new player whose tutorial has no steps reaches Home: the help view, then the login bonus.
+        /// </summary>
+        void ReachHome(bool closeBonus = true)
+        {
+            StartAsNewPlayer();
+            server.Data["tutorial_steps"] = new JsonArray();
+            Register();
+            Assert.Equal("Home", SceneName());
+            Tap("layerManager/tutorial/nextButton");
+            if (closeBonus) Tap("loginBonusReceiver/tapArea");
+        }
+
+        void BackHome()
+        {
+            HomeScene.Load();
+            Wait(1f);
+            Assert.Equal("Home", SceneName());
+        }
+
+        [Fact]
+        public void HomeLoadsItsDataAssetsBackgroundEffectPlayerAndNavi()
+        {
+            ReachHome();
+
+            var assets = Scene.sceneAssets;
+            Assert.NotNull(assets.Find<GameObject>("Home/Navi/1"));
+            Assert.NotNull(assets.Find<Sprite>("title_icon_2"));
+            Assert.Equal("Home/Season/spring", Find("Home/bg").transform.GetChild(0).name);
+            Assert.Equal("Home/Season/sakura(Clone)", Find("Home/particleLayer").transform.GetChild(0).name);
+            Assert.Equal("ユウキ", TextAt("playerInfo/playerName"));
+            Assert.Same(assets.Find<Sprite>("title_icon_2"), Find<Image>("playerInfo/titleIcon").sprite);
+            var navi = Find("Home/navi").transform.GetChild(0).GetComponent<IllustrationView>();
+            Assert.True(navi.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Home"));
+            Tap(EnginePlayer.PathOf(navi.gameObject) + "/tapArea");
+            Tap(EnginePlayer.PathOf(navi.gameObject) + "/tapArea");
+            Assert.Equal(12, Field<CriAtomSource>(navi, "voice").cueId);
+        }
+
+        [Fact]
+        public void ButtonsFollowTheStoryFlagsAndOpenTheirScenes()
+        {
+            server.Data["story"]["chat_button"] = false;
+            server.Data["story"]["info_button"] = false;
+            ReachHome();
+
+            Assert.False(Find<Button>("Home/chatButton").interactable);
+            Assert.False(Find<Button>("Home/infoButton").interactable);
+            Assert.True(Find<Button>("Home/friendButton").interactable);
+            Assert.True(Find("presentAlert").activeSelf);
+            Assert.True(Find("achievementAlert").activeSelf);
+            Assert.False(Find("chatAlert").activeSelf);
+            Scene.OnClickInfoButton();
+            Assert.Empty(EnginePlayer.openedUrls);
+
+            foreach (var (button, scene) in new[] { ("catalogButton", "Catalog"), ("friendButton", "Friend"), ("itemButton", "Item"), ("playerInfo/button", "Profile") })
+            {
+                Tap(button);
+                Assert.Equal(scene, SceneName());
+                if (scene == "Profile") Assert.Equal(App.core.player.id, Find<Scenes.Profile.ProfileScene>("Profile").playerId);
+                BackHome();
+            }
+
+            server.Data["story"]["info_button"] = true;
+            server.Data["story"]["chat_button"] = true;
+            BackHome();
+            Tap("Home/infoButton");
+            Assert.Equal(new[] { Shared.Utils.URLUtil.GetInformation() }, EnginePlayer.openedUrls);
+            Tap("Home/chatButton");
+            Assert.Equal("Chat", SceneName());
+        }
+    
+        [Fact]
+        public void BannersPageEveryFiveSecondsAndLeadWhereTheirTypeSays()
+        {
+            ReachHome();
+            var view = Find<BannerView>("bannerView");
+            var pages = Enumerable.Range(0, 6).Select(i => Find<BannerItem>("bannerView/content/pageBase" + (i == 0 ? "" : "_" + i))).ToList();
+            var toggles = Enumerable.Range(0, 6).Select(i => Find<Toggle>("bannerView/toggleContent/toggleBase" + (i == 0 ? "" : "_" + i))).ToList();
+            Assert.All(pages, page => Assert.Equal(600, page.GetComponent<Image>().sprite.texture.width));
+            Assert.Same(pages[3].GetComponent<Image>().sprite.texture, pages[4].GetComponent<Image>().sprite.texture);
+            Assert.Same(Field<Sprite>(view, "toggleOn"), toggles[0].gameObject.FindDeep<Image>("Image").sprite);
+            Assert.Same(Field<Sprite>(view, "toggleOff"), toggles[1].gameObject.FindDeep<Image>("Image").sprite);
+
+            Wait(5f);
+            Assert.Equal(new[] { false, true }, toggles.Take(2).Select(t => t.isOn));
+            Assert.Same(Field<Sprite>(view, "toggleOn"), toggles[1].gameObject.FindDeep<Image>("Image").sprite);
+            Wait(25f);
+            Assert.True(toggles[0].isOn);
+
+            var targets = new[] { "Dungeon", "Dungeon", "Gacha", "Shop", "Shop" };
+            for (var i = 0; i < targets.Length; i++)
+            {
+                Tap("bannerView/content/pageBase" + (i == 0 ? "" : "_" + i));
+                Assert.Equal(targets[i], SceneName());
+                if (i < 2) Assert.Equal(i == 1, Find<Scenes.Dungeon.DungeonScene>("Dungeon").multi_flg);
+                BackHome();
+            }
+            Tap("bannerView/content/pageBase_5");
+            Assert.Equal(1, Field<CriAtomSource>(Scene, "cri").cueId);
+            Assert.Equal(new[] { Shared.Utils.URLUtil.GetInformation() + "/news1" }, EnginePlayer.openedUrls);
+        }
+
+        [Fact]
+        public void AFailedBannerIsBlankAndUnclickableAndItsErrorShowsAfterAll()
+        {
+            var banners = server.Data["home"]["banner"].AsArray();
+            banners.Insert(0, JsonNode.Parse("{\"banner_file_path\":\"images/missing.png\",\"load_scene_type\":4,\"load_scene_code_or_path\":\"\"}"));
+            ReachHome(false);
+
+            var failed = Find<BannerItem>("bannerView/content/pageBase");
+            Assert.Null(failed.GetComponent<Image>().sprite);
+            Assert.NotNull(Find<BannerItem>("bannerView/content/pageBase_1").GetComponent<Image>().sprite);
+            Assert.Single(Dialogs());
+            Assert.Contains("images/missing.png", Dialogs()[0]);
+            Tap("yesButton");
+            Tap("loginBonusReceiver/tapArea");
+            Tap("bannerView/content/pageBase");
+            Assert.Equal("Home", SceneName());
+        }
+
+        [Fact]
+        public void EventItemsFillTheirSlotsAndRefreshAfterPresentsAreReceived()
+        {
+            ReachHome();
+            var slots = Field<List<EventItemView>>(Find<EventItemsView>("eventItemsView"), "eventItemViews");
+            Assert.Equal(new[] { true, false, false }, slots.Take(3).Select(s => s.gameObject.activeSelf));
+            Assert.Equal("3", Field<Text>(slots[0], "num").text);
+
+            Tap("presentButton");
+            Assert.Equal("2", TextAt("presentWindowPrefab/count"));
+            Tap("presentWindowPrefab/receiveButton");
+            Assert.Equal(new[] { true, true, false }, slots.Take(3).Select(s => s.gameObject.activeSelf));
+            Assert.Equal(new[] { "9", "1" }, slots.Take(2).Select(s => Field<Text>(s, "num").text));
+            Assert.Same(Scene.sceneAssets.Find<Sprite>("item_2"), Field<Image>(slots[1], "icon").sprite);
+            Assert.True(Find("presentAlert").activeSelf);
+            Tap("presentWindowPrefab/closeButton");
+            Assert.False(Find("presentAlert").activeSelf);
+            Assert.True(Find<Animator>("Home").GetCurrentAnimatorStateInfo(0).IsName("CharShow"));
+        }
+
+        [Fact]
+        public void ConfigAchievementAndLoginBonusWindows()
+        {
+            ReachHome();
+            Tap("configButton");
+            Assert.True(Find<Animator>("Home").GetCurrentAnimatorStateInfo(0).IsName("CharHide"));
+            Assert.Single(All<SystemConfigWindow>().Where(w => w.transform.parent.name == "modal"));
+            Tap("systemConfigWindowPrefab/closeButton");
+            Assert.True(Find<Animator>("Home").GetCurrentAnimatorStateInfo(0).IsName("CharShow"));
+
+            Tap("achievementButton");
+            Assert.Equal("チュートリアルをクリアする", TextAt("achievementWindowPrefab/description"));
+            Tap("achievementWindowPrefab/receiveButton");
+            Assert.Equal("ダンジョンを3回クリアする", TextAt("achievementWindowPrefab/description"));
+            Assert.False(Find<Button>("achievementWindowPrefab/receiveButton").interactable);
+            Assert.Equal("ダンジョンを3回クリアする", TextAt("nextAchievementBalloon/description"));
+            Assert.Equal(2, App.core.player.next_achievement.code);
+            Tap("achievementWindowPrefab/closeButton");
+
+            Tap("loginBonusButton");
+            var boards = All<LoginBonusBoard>().Where(b => b.gameObject.activeInHierarchy && b.transform.parent.name.StartsWith("loginBonusWindowPrefab")).ToList();
+            Assert.Single(boards);
+            Assert.True(Field<Image>(boards[0], "_higherTitle").gameObject.activeSelf);
+            Assert.True(Field<GameObject>(boards[0], "_content").activeSelf);
+            Assert.False(Shown("modal/loading"));
+        }
+
+        [Fact]
+        public void FadeInShowsTheBonusThenMenusBalloonAndAlertAndLeavingLocksTheButtons()
+        {
+            server.Data["game_alert"]["display"] = true;
+            ReachHome(false);
+
+            Assert.False(Find("homeMenu").activeSelf);
+            var board = Find<LoginBonusBoard>("loginBonusReceiver/board");
+            var cells = Enumerable.Range(1, 5).Select(i => Find<LoginBonusRewardCell>("board/_rewardList/cellBase_" + i)).ToList();
+            Assert.Same(cells[0], board.GetCellReceivedNow());
+            Assert.Equal(new[] { true, false }, cells.Take(2).Select(c => Field<GameObject>(c, "stamp").activeSelf));
+            Assert.True(Find<Animator>("board/_rewardList").GetCurrentAnimatorStateInfo(0).IsName("Show"));
+            Assert.True(cells[0].GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Stamp"));
+            Assert.True(Field<Image>(board, "_higherTitle").gameObject.activeSelf);
+            Assert.False(Field<Image>(board, "_lowerTitle").gameObject.activeSelf);
+            Assert.Same(Scene.sceneAssets.Find<Sprite>("LoginBonus/board_1"), Field<Image>(board, "_boardBg").sprite);
+            Assert.NotNull(Scene.sceneAssets.Find<Sprite>("item_3"));
+            Assert.Empty(Dialogs());
+
+            Tap("loginBonusReceiver/tapArea");
+            Assert.False(Shown("loginBonusReceiver"));
+            Assert.True(Find("homeMenu").activeSelf);
+            Assert.True(Find("layerManager/header").activeSelf);
+            Assert.False(Find("layerManager/background").activeSelf);
+            Assert.True(Find("nextAchievementBalloon/balloon").activeSelf);
+            Assert.Equal(new[] { "運営からのお知らせ: 本日15時からメンテナンスを行います。" }, Dialogs());
+            Tap("yesButton");
+            Tap("nextAchievementButton");
+            Assert.False(Find("nextAchievementBalloon/balloon").activeSelf);
+
+            BackHome();
+            Assert.False(Shown("layerManager/tutorial"));
+            Assert.False(Shown("loginBonusReceiver"));
+            EnginePlayer.Tap("friendButton");
+            Assert.False(Find<Button>("itemButton").interactable);
+            Assert.False(Find<Button>("chatButton").interactable);
+            Assert.True(Find("layerManager/background").activeSelf);
+        }
+    }
+}
