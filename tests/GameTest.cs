@@ -162,6 +162,35 @@ namespace Game.Tests
             Wait(2f);
         }
 
+        /// <summary>
+        /// A new player whose tutorial has no steps left reaches Home: the help view, then the
+        /// login bonus, which is closed unless asked not to.
+        /// </summary>
+        protected void ReachHome(bool closeBonus = true)
+        {
+            StartAsNewPlayer();
+            server.Data["tutorial_steps"] = new System.Text.Json.Nodes.JsonArray();
+            Register();
+            Assert.Equal("Home", SceneName());
+            Tap("layerManager/tutorial/nextButton");
+            if (closeBonus) Tap("loginBonusReceiver/tapArea");
+        }
+
+        protected static void BackHome()
+        {
+            Scenes.Home.HomeScene.Load();
+            Wait(1f);
+            Assert.Equal("Home", SceneName());
+        }
+
+        /// <summary>
+        /// A view as its screen has it: a T on an instance of a blank prefab.
+        /// </summary>
+        protected static T Make<T>() where T : Component
+        {
+            return ((GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>(typeof(T).Name))).GetComponent<T>();
+        }
+
         protected static T Field<T>(object target, string name)
         {
             for (var type = target.GetType(); type != null; type = type.BaseType)

@@ -18,26 +18,6 @@ namespace Game.Tests
             get { return Find<HomeScene>("Home"); }
         }
 
-        /// <summary>
-        /// A new player whose tutorial has no steps reaches Home: the help view, then the login bonus.
-        /// </summary>
-        void ReachHome(bool closeBonus = true)
-        {
-            StartAsNewPlayer();
-            server.Data["tutorial_steps"] = new JsonArray();
-            Register();
-            Assert.Equal("Home", SceneName());
-            Tap("layerManager/tutorial/nextButton");
-            if (closeBonus) Tap("loginBonusReceiver/tapArea");
-        }
-
-        void BackHome()
-        {
-            HomeScene.Load();
-            Wait(1f);
-            Assert.Equal("Home", SceneName());
-        }
-
         [Fact]
         public void HomeLoadsItsDataAssetsBackgroundEffectPlayerAndNavi()
         {
@@ -165,7 +145,7 @@ namespace Game.Tests
             ReachHome();
             Tap("configButton");
             Assert.True(Find<Animator>("Home").GetCurrentAnimatorStateInfo(0).IsName("CharHide"));
-            Assert.Single(All<SystemConfigWindow>().Where(w => w.transform.parent.name == "modal"));
+            Assert.Single(All<SystemConfigWindow>(), w => w.transform.parent.name == "modal");
             Tap("systemConfigWindowPrefab/closeButton");
             Assert.True(Find<Animator>("Home").GetCurrentAnimatorStateInfo(0).IsName("CharShow"));
 
