@@ -45,17 +45,12 @@ public static class GameObjectExtensions
     }
 
     /// <summary>
-    /// Finds a descendant by name at any depth.
+    /// Finds a descendant by name at any depth; Transform.Find makes a missing one on a placeholder.
     /// </summary>
     public static GameObject FindDeep(this GameObject parent, string name)
     {
-        for (var i = 0; i < parent.transform.childCount; i++)
-        {
-            var child = parent.transform.GetChild(i).gameObject;
-            if (child.name == name) return child;
-            var found = FindInChildren(child, name);
-            if (found != null) return found;
-        }
+        var found = FindInChildren(parent, name);
+        if (found != null) return found;
         var made = parent.transform.Find(name);
         return made == null ? null : made.gameObject;
     }

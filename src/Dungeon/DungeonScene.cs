@@ -63,6 +63,7 @@ namespace Scenes.Dungeon
         {
             cri.cueSheet = "se_system";
             dropItemList.SetActive(false);
+            dropItemCellBase.Hide();
             dropItemCloseButton.SetListener(() => dropItemList.SetActive(false));
             yield return LoadAssets(vo);
             selectView.Init(vo, textures);
@@ -131,7 +132,6 @@ namespace Scenes.Dungeon
         IEnumerator ShowDropItems(List<RewardVO> rewards)
         {
             yield return RewardVO.LoadAssets(sceneAssets, rewards);
-            dropItemCellBase.Hide();
             dropItemList.RemoveAll<DropItemCell>();
             foreach (var reward in rewards)
             {

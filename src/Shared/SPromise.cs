@@ -12,12 +12,14 @@ namespace Shared
         Exception error;
 
         public bool isRejected { get; private set; }
-        public bool isResolved { get; private set; }
 
+        /// <summary>
+        /// Settles the promise as fulfilled, clearing a rejection.
+        /// </summary>
         public void Resolve()
         {
             isRejected = false;
-            isResolved = true;
+            error = null;
         }
 
         public void Reject(Exception e)

@@ -2,6 +2,7 @@
 // fixed simulated time (coroutines that are due, then end-of-frame waits, then what Destroy
 // marked), fills placeholders, and is the program's Main: it runs the
 // [RuntimeInitializeOnLoadMethod] methods, then reads the commands tap, type, wait, screen and quit.
+// Of the script messages it sends only Awake, when a component is added.
 using System;
 using System.Collections;
 using System.Collections.Generic;
