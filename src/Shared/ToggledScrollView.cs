@@ -32,7 +32,6 @@ namespace Shared
             pages.Clear();
             toggles.Clear();
             currentPage = 0;
-            content.anchoredPosition = Vector2.zero;
         }
 
         protected List<T> GetAllPages()
@@ -64,13 +63,12 @@ namespace Shared
         }
 
         /// <summary>
-        /// Scrolls to the page; an index out of range changes nothing.
+        /// Makes the page the current one; an index out of range changes nothing.
         /// </summary>
         protected void ChangePage(int index)
         {
             if (index < 0 || index >= pages.Count) return;
             currentPage = index;
-            content.anchoredPosition = new Vector2(-((RectTransform)pages[index].transform).anchoredPosition.x, 0f);
             for (var i = 0; i < toggles.Count; i++) toggles[i].isOn = i == index;
         }
 
