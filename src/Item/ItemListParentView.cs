@@ -31,13 +31,15 @@ namespace Scenes.Item
 
         public void Init(List<ItemVO> itemVOs, int colNum, SceneAssets assets)
         {
-            this.itemVOs = itemVOs;
             this.colNum = colNum;
             this.assets = assets;
             cellBase.SetActive(false);
-            StartCoroutine(assets.LoadAssetsFromBundle(Paths.item_icon, itemVOs.Select(i => i.icon_path).ToList(), typeof(Sprite)));
+            UpdateItemVOs(itemVOs);
         }
 
+        /// <summary>
+        /// Takes the items and loads their icons.
+        /// </summary>
         public void UpdateItemVOs(List<ItemVO> itemVOs)
         {
             this.itemVOs = itemVOs;
