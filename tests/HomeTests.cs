@@ -174,15 +174,8 @@ namespace Game.Tests
 
             Assert.False(Find("homeMenu").activeSelf);
             var board = Find<LoginBonusBoard>("loginBonusReceiver/board");
-            var cells = Enumerable.Range(1, 5).Select(i => Find<LoginBonusRewardCell>("board/_rewardList/cellBase_" + i)).ToList();
-            Assert.Same(cells[0], board.GetCellReceivedNow());
-            Assert.Equal(new[] { true, false }, cells.Take(2).Select(c => Field<GameObject>(c, "stamp").activeSelf));
-            Assert.True(Find<Animator>("board/_rewardList").GetCurrentAnimatorStateInfo(0).IsName("Show"));
-            Assert.True(cells[0].GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Stamp"));
-            Assert.True(Field<Image>(board, "_higherTitle").gameObject.activeSelf);
-            Assert.False(Field<Image>(board, "_lowerTitle").gameObject.activeSelf);
-            Assert.Same(Scene.sceneAssets.Find<Sprite>("LoginBonus/board_1"), Field<Image>(board, "_boardBg").sprite);
-            Assert.NotNull(Scene.sceneAssets.Find<Sprite>("item_3"));
+            Assert.True(Shown("loginBonusReceiver/board/_content"));
+            Assert.True(Field<GameObject>(board.GetCellReceivedNow(), "stamp").activeSelf);
             Assert.Empty(Dialogs());
 
             Tap("loginBonusReceiver/tapArea");
@@ -203,6 +196,49 @@ namespace Game.Tests
             Assert.False(Find<Button>("itemButton").interactable);
             Assert.False(Find<Button>("chatButton").interactable);
             Assert.True(Find("layerManager/background").activeSelf);
+        }
+
+        [Fact]
+        public void ALoginBonusBoardLoadsInOneBatchAndShowsItsTitleDaysAndStamp()
+        {
+            Launch();
+            LoginBonusVO Board(string path, int days, bool now) => new LoginBonusVO
+            {
+                board_path = path, title_path = "title", days = days, received_now = now,
+                rewards = Enumerable.Range(1, 4).Select(i => new RewardVO { icon_path = "item_" + i }).ToList(),
+            };
+            var assets = new SceneAssets();
+            var board = Make<LoginBonusBoard>();
+            board.StartCoroutine(LoginBonusBoard.LoadAssets(new List<LoginBonusVO> { Board("board_a", 2, true), Board("board_b", 1, false) }, assets));
+            Assert.All(new[] { "board_a", "board_b", "title" }, p => Assert.NotNull(assets.Find<Sprite>(p)));
+            Assert.NotNull(assets.Find<Sprite>("item_4"));
+
+            board.Init(Board("board_a", 2, true), assets);
+            var list = Field<LoginBonusRewardList>(board, "_rewardList");
+            var cells = list.GetComponentsInChildrenOf<LoginBonusRewardCell>().Where(c => c.gameObject.activeSelf).ToList();
+            Assert.Equal(4, cells.Count);
+            Assert.Same(cells[1], board.GetCellReceivedNow());
+            Assert.Equal(new[] { true, false, false }, cells.Take(3).Select(c => Field<GameObject>(c, "stamp").activeSelf));
+            Assert.Same(assets.Find<Sprite>("board_a"), Field<Image>(board, "_boardBg").sprite);
+            Assert.Same(assets.Find<Sprite>("title"), Field<Image>(board, "_lowerTitle").sprite);
+
+            board.ShowLowerTitle();
+            Assert.Equal(new[] { false, true }, new[] { "_higherTitle", "_lowerTitle" }.Select(f => Field<Image>(board, f).gameObject.activeSelf));
+            board.ShowHigherTitle();
+            Assert.Equal(new[] { true, false }, new[] { "_higherTitle", "_lowerTitle" }.Select(f => Field<Image>(board, f).gameObject.activeSelf));
+            board.Hide();
+            Assert.False(Field<GameObject>(board, "_content").activeSelf);
+            Assert.False(list.gameObject.activeSelf);
+            board.ShowWithAnimation();
+            Assert.True(list.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Show"));
+            board.PressStamp();
+            Assert.True(Field<GameObject>(cells[1], "stamp").activeSelf);
+            Assert.True(cells[1].GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Stamp"));
+
+            board.Init(Board("board_b", 1, false), assets);
+            Assert.Null(board.GetCellReceivedNow());
+            board.Show();
+            Assert.True(list.gameObject.activeSelf);
         }
     }
 }

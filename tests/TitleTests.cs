@@ -31,8 +31,6 @@ namespace Game.Tests
             Assert.NotNull(Credential.Instance.session);
             Assert.True(Find<Animator>("Title").GetCurrentAnimatorStateInfo(0).IsName("Start"));
             Assert.False(Shown("modal/loading"));
-            Tap("infoButton");
-            Assert.Contains(Shared.Utils.URLUtil.GetInformation(), EnginePlayer.openedUrls);
 
             Debug.isDebugBuild = false;
             Relaunch();
@@ -176,6 +174,14 @@ namespace Game.Tests
             window = All<PlayerTransferWindow>().Single(w => w.transform.parent.name == "modal");
             Assert.True(Field<GameObject>(window, "linkView").activeSelf);
             Assert.False(Field<GameObject>(window, "transferView").activeSelf);
+        }
+
+        [Fact]
+        public void InfoOpensTheInformationPage()
+        {
+            Launch();
+            Tap("infoButton");
+            Assert.Equal(new[] { Shared.Utils.URLUtil.GetInformation() }, EnginePlayer.openedUrls);
         }
 
         [Fact]
