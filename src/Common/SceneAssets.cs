@@ -25,7 +25,7 @@ public class SceneAssets
     /// </summary>
     public IEnumerator Load(List<string> paths, Type type = null)
     {
-        foreach (var path in paths.Where(p => !string.IsNullOrEmpty(p) && !assets.ContainsKey(p)).Distinct())
+        foreach (var path in NotLoaded(paths))
         {
             assets[path] = Resources.Load(path, type ?? typeof(GameObject));
         }
@@ -34,13 +34,18 @@ public class SceneAssets
 
     public IEnumerator LoadAssetsFromBundle(string bundle, List<string> paths, Type type, Action<SceneAssets> onFinish = null)
     {
-        foreach (var path in paths.Where(p => !string.IsNullOrEmpty(p) && !assets.ContainsKey(p)).Distinct())
+        foreach (var path in NotLoaded(paths))
         {
             var asset = AssetBundleManager.LoadAsset(bundle, path, type);
             if (asset != null) assets[path] = asset;
         }
         if (onFinish != null) onFinish(this);
         yield break;
+    }
+
+    List<string> NotLoaded(List<string> paths)
+    {
+        return paths.Where(p => !string.IsNullOrEmpty(p) && !assets.ContainsKey(p)).Distinct().ToList();
     }
 
     public void Dispose()

@@ -37,12 +37,11 @@ namespace Core
         public void ShowPages(List<string> paths, Action onClose)
         {
             var index = 0;
-            page.sprite = Resources.Load<Sprite>(paths[index]);
+            page.sprite = Resources.Load<Sprite>(paths[0]);
             SetActive(true);
             nextButton.SetListener(() =>
             {
-                index++;
-                if (index < paths.Count)
+                if (++index < paths.Count)
                 {
                     page.sprite = Resources.Load<Sprite>(paths[index]);
                     return;

@@ -363,6 +363,13 @@ namespace GameServer
             };
         }
 
+        static void Give(Player player, int code, int num)
+        {
+            int held;
+            player.Items.TryGetValue(code, out held);
+            player.Items[code] = held + num;
+        }
+
         JsonNode Presents(Player player)
         {
             var rewards = player.Presents.Select(p =>
@@ -376,12 +383,7 @@ namespace GameServer
 
         JsonNode ReceivePresents(Player player)
         {
-            foreach (var present in player.Presents)
-            {
-                int num;
-                player.Items.TryGetValue(present.code, out num);
-                player.Items[present.code] = num + present.num;
-            }
+            foreach (var present in player.Presents) Give(player, present.code, present.num);
             player.Presents.Clear();
             return Presents(player);
         }
@@ -428,9 +430,7 @@ namespace GameServer
                 var rewards = Data["login_bonus"]["rewards"].AsArray();
                 player.BonusDays = player.BonusDays % rewards.Count + 1;
                 var reward = rewards[player.BonusDays - 1];
-                int num;
-                player.Items.TryGetValue((int)reward["code"], out num);
-                player.Items[(int)reward["code"]] = num + (int)reward["num"];
+                Give(player, (int)reward["code"], (int)reward["num"]);
                 boards.Add(LoginBonus(player, true));
             }
             return new JsonObject { ["login_bonuses"] = boards };
