@@ -10,7 +10,7 @@ namespace AssetBundles
 {
     /// <summary>
     /// Downloads the asset bundles that the server lists into a cache under persistentDataPath and
-    /// loads assets from them; a bundle not in the cache is downloaded when first needed.
+    /// loads assets from them.
     /// </summary>
     public class AssetBundleManager
     {
@@ -55,33 +55,39 @@ namespace AssetBundles
         {
             for (var i = 0; i < bundleNames.Count; i++)
             {
-                Download(bundleNames[i]);
+                yield return Download(bundleNames[i]);
                 onProgress(i + 1, bundleNames.Count);
                 yield return null;
             }
         }
 
-        static bool Download(string bundleName)
+        /// <summary>
+        /// Downloads the bundle into the cache; with onlyIfMissing, only when the cache lacks it.
+        /// </summary>
+        public static IEnumerator Download(string bundleName, bool onlyIfMissing = false)
         {
+            if (onlyIfMissing && File.Exists(Path.Combine(CachePath, bundleName))) yield break;
             var request = UnityWebRequest.Get(baseUrl + bundleName);
-            request.SendWebRequest();
+            yield return request.SendWebRequest();
             if (request.result != UnityWebRequest.Result.Success)
             {
                 Debug.LogError("AssetBundleManager: " + request.error + " " + bundleName);
-                return false;
+                yield break;
             }
             Directory.CreateDirectory(CachePath);
             File.WriteAllBytes(Path.Combine(CachePath, bundleName), request.downloadHandler.data);
-            return true;
         }
 
+        /// <summary>
+        /// The asset from the cached bundle; null when the cache lacks the bundle.
+        /// </summary>
         public static Object LoadAsset(string bundleName, string assetName, Type type)
         {
             var path = Path.Combine(CachePath, bundleName);
             AssetBundle bundle;
             if (!loaded.TryGetValue(path, out bundle) || !File.Exists(path))
             {
-                if (!File.Exists(path) && !Download(bundleName)) return null;
+                if (!File.Exists(path)) return null;
                 bundle = AssetBundle.LoadFromFile(path);
                 loaded[path] = bundle;
             }

@@ -32,15 +32,18 @@ public class SceneAssets
         yield break;
     }
 
+    /// <summary>
+    /// Loads each path not loaded yet from the bundle, downloading the bundle when the cache lacks it.
+    /// </summary>
     public IEnumerator LoadAssetsFromBundle(string bundle, List<string> paths, Type type, Action<SceneAssets> onFinish = null)
     {
+        yield return AssetBundleManager.Download(bundle, true);
         foreach (var path in NotLoaded(paths))
         {
             var asset = AssetBundleManager.LoadAsset(bundle, path, type);
             if (asset != null) assets[path] = asset;
         }
         if (onFinish != null) onFinish(this);
-        yield break;
     }
 
     List<string> NotLoaded(List<string> paths)

@@ -84,7 +84,7 @@ namespace Core
         public IEnumerator SetHost(SPromise promise)
         {
             var config = ServerConfig.Instance;
-            proxy.Send<AccessPointVO>(ServerConfig.AccessPointUrl + "access_point?version=" + GetVersion(), null)
+            yield return proxy.Send<AccessPointVO>(ServerConfig.AccessPointUrl + "access_point?version=" + GetVersion(), null)
                 .Done(config.SetAccessPoint)
                 .Catch(e =>
                 {
@@ -92,7 +92,6 @@ namespace Core
                     config.apMessage = e.Message;
                     promise.Reject(e);
                 });
-            yield break;
         }
 
         public IEnumerator InitAssetBundle()
@@ -112,7 +111,7 @@ namespace Core
         {
             var credential = Credential.Instance;
             if (promise.isRejected || !string.IsNullOrEmpty(credential.user_id)) yield break;
-            proxy.Post<Credential>("users")
+            yield return proxy.Post<Credential>("users")
                 .Done(created =>
                 {
                     credential.user_id = created.user_id;
@@ -126,7 +125,7 @@ namespace Core
         {
             if (promise.isRejected) yield break;
             var credential = Credential.Instance;
-            proxy.Post<SessionVO>("login", "user_id", credential.user_id, "token", credential.token)
+            yield return proxy.Post<SessionVO>("login", "user_id", credential.user_id, "token", credential.token)
                 .Done(vo =>
                 {
                     credential.session = vo.session;

@@ -11,14 +11,13 @@ namespace Core
         /// </summary>
         public IEnumerator Home(Action<HomeResVO> onSuccess, Action<Exception> onError)
         {
-            App.proxy.Post<HomeResVO>("home")
+            yield return App.proxy.Post<HomeResVO>("home")
                 .Done(vo =>
                 {
                     App.core.player = vo.player;
                     onSuccess(vo);
                 })
                 .Catch(onError);
-            yield break;
         }
     }
 }

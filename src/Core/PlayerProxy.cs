@@ -14,7 +14,7 @@ namespace Core
         public IEnumerator Init(SPromise promise)
         {
             if (promise.isRejected) yield break;
-            App.proxy.Post<PlayerVO>("player")
+            yield return App.proxy.Post<PlayerVO>("player")
                 .Done(vo => App.core.player = vo)
                 .Catch(promise.Reject);
         }
@@ -31,14 +31,13 @@ namespace Core
 
         public IEnumerator Create(string playerName, int titleCode, Action onSuccess, Action<Exception> onError)
         {
-            App.proxy.Post<PlayerVO>("player/create", "name", playerName, "title_code", titleCode)
+            yield return App.proxy.Post<PlayerVO>("player/create", "name", playerName, "title_code", titleCode)
                 .Done(vo =>
                 {
                     App.core.player = vo;
                     onSuccess();
                 })
                 .Catch(onError);
-            yield break;
         }
     }
 }

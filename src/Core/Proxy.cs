@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using Faye.Shared;
+using Newtonsoft.Json;
 using Shared.Network.Auth;
 using UnityEngine;
 using UnityEngine.Networking;
@@ -29,7 +31,7 @@ namespace Core
         {
             var body = new Dictionary<string, object>();
             for (var i = 0; i + 1 < keyValues.Length; i += 2) body[(string)keyValues[i]] = keyValues[i + 1];
-            return Send<T>(ServerConfig.Instance.host + api, JsonUtility.ToJson(body));
+            return Send<T>(ServerConfig.Instance.host + api, JsonConvert.SerializeObject(body));
         }
 
         /// <summary>
@@ -38,6 +40,12 @@ namespace Core
         public Promise<T> Send<T>(string url, string json)
         {
             var promise = new Promise<T>();
+            App.Instance.StartCoroutine(Request(url, json, promise));
+            return promise;
+        }
+
+        IEnumerator Request<T>(string url, string json, Promise<T> promise)
+        {
             var request = json == null ? UnityWebRequest.Get(url) : new UnityWebRequest(url, "POST")
             {
                 uploadHandler = new UploadHandlerRaw(System.Text.Encoding.UTF8.GetBytes(json)),
@@ -45,7 +53,7 @@ namespace Core
             };
             var session = Credential.Instance.session;
             if (session != null) request.SetRequestHeader("X-Session", session);
-            request.SendWebRequest();
+            yield return request.SendWebRequest();
             if (request.result == UnityWebRequest.Result.Success)
             {
                 promise.Resolve(JsonUtility.FromJson<T>(request.downloadHandler.text));
@@ -54,7 +62,6 @@ namespace Core
             {
                 promise.Reject(new Exception(ErrorMessage(request)));
             }
-            return promise;
         }
 
         static string ErrorMessage(UnityWebRequest request)
@@ -65,7 +72,7 @@ namespace Core
             {
                 return JsonUtility.FromJson<ErrorVO>(text).error ?? request.error;
             }
-            catch (System.Text.Json.JsonException)
+            catch (Exception)
             {
                 return request.error;
             }

@@ -22,7 +22,7 @@ namespace Scenes.Home
         public IEnumerator ReceiveIfNeeded(SceneAssets sceneAssets)
         {
             LoginBonusListVO received = null;
-            App.proxy.Post<LoginBonusListVO>("login_bonus/receive")
+            yield return App.proxy.Post<LoginBonusListVO>("login_bonus/receive")
                 .Done(vo => received = vo)
                 .Catch(e => Debug.LogError(e.Message));
             if (received == null || received.login_bonuses.Count == 0) yield break;

@@ -50,7 +50,21 @@ namespace UnityEngine
 
     public class AsyncOperation : YieldInstruction
     {
+        internal Action onYield;
+
         public bool isDone { get; internal set; } = true;
+
+        /// <summary>
+        /// Does at once the work that the operation waits for, the first time a coroutine yields on it.
+        /// </summary>
+        internal void Yielded()
+        {
+            var work = onYield;
+            onYield = null;
+            if (work == null) return;
+            work();
+            isDone = true;
+        }
     }
 
     /// <summary>

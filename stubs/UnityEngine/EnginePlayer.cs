@@ -356,6 +356,7 @@ namespace UnityEngine
                         c.waitFor = () => other.done;
                         return;
                     case AsyncOperation operation:
+                        operation.Yielded();
                         if (operation.isDone) continue;
                         c.waitFor = () => operation.isDone;
                         return;

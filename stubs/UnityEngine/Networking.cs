@@ -1,5 +1,6 @@
 // Engine stand-in for Unity: UnityEngine.Networking. A request is sent synchronously over
-// HttpClient and is done when SendWebRequest returns.
+// HttpClient when a coroutine yields on the operation that SendWebRequest returns; until then its
+// result is InProgress.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -34,7 +35,7 @@ namespace UnityEngine.Networking
         }
     }
 
-    public sealed class UnityWebRequest : IDisposable
+    public sealed class UnityWebRequest
     {
         public enum Result
         {
@@ -73,6 +74,11 @@ namespace UnityEngine.Networking
 
         public AsyncOperation SendWebRequest()
         {
+            return new AsyncOperation { isDone = false, onYield = Send };
+        }
+
+        void Send()
+        {
             try
             {
                 var request = new HttpRequestMessage(new HttpMethod(method), url);
@@ -93,11 +99,6 @@ namespace UnityEngine.Networking
                 result = Result.ConnectionError;
                 error = e.InnerException?.Message ?? e.Message;
             }
-            return new AsyncOperation();
-        }
-
-        public void Dispose()
-        {
         }
     }
 }

@@ -1,13 +1,15 @@
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace Faye.Shared
 {
     /// <summary>
     /// A value to come: Done runs with it once resolved, Catch with the error once rejected;
-    /// either runs at once when the promise has already settled.
+    /// either runs at once when the promise has already settled. A coroutine that yields on it
+    /// waits until it has settled.
     /// </summary>
-    public class Promise<T>
+    public class Promise<T> : CustomYieldInstruction
     {
         readonly List<Action<T>> onResolved = new List<Action<T>>();
         readonly List<Action<Exception>> onRejected = new List<Action<Exception>>();
@@ -15,6 +17,11 @@ namespace Faye.Shared
         bool rejected;
         T value;
         Exception error;
+
+        public override bool keepWaiting
+        {
+            get { return !resolved && !rejected; }
+        }
 
         public void Resolve(T value)
         {

@@ -43,16 +43,20 @@ namespace Jalriren.Cri
         /// </summary>
         public void AddCueSheet(string name)
         {
-            if (cueSheets.Contains(name)) return;
+            if (!cueSheets.Contains(name)) StartCoroutine(LoadCueSheet(name));
+        }
+
+        IEnumerator LoadCueSheet(string name)
+        {
             var path = Path.Combine(FolderPath, name + ".acb");
             if (!File.Exists(path))
             {
                 var request = UnityWebRequest.Get(ServerConfig.Instance.host + "assets/sound/" + name + ".acb");
-                request.SendWebRequest();
+                yield return request.SendWebRequest();
                 if (request.result != UnityWebRequest.Result.Success)
                 {
                     Debug.LogError("CRI: " + request.error + " " + name);
-                    return;
+                    yield break;
                 }
                 Directory.CreateDirectory(FolderPath);
                 File.WriteAllBytes(path, request.downloadHandler.data);
