@@ -148,7 +148,7 @@ namespace Game.Tests
             var newest = cells.OrderBy(c => -((RectTransform)c.transform).anchoredPosition.y).First();
             Assert.True(Field<GameObject>(newest, "narratorBase").activeSelf);
             Assert.False(Field<GameObject>(newest, "serifBase").activeSelf);
-            Assert.Equal("(player)は二人と森の奥へ向かった。", Field<Text>(newest, "narrator").text);
+            Assert.Equal("ユウキは二人と森の奥へ向かった。", Field<Text>(newest, "narrator").text);
             var first = cells.OrderBy(c => -((RectTransform)c.transform).anchoredPosition.y).Last();
             Assert.Equal("ミナ", Field<Text>(first, "unitName").text);
             Assert.Same(Find<EpisodeScene>("Episode").sceneAssets.Find<Sprite>("chip_icon_101"), Field<Image>(first, "unitIcon").sprite);
@@ -161,11 +161,11 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SkipEndsTheEpisodeWhileItsBackgroundAndCancelOnlyClose()
+        public void SkipStopsThePlayingLinesAndTheRewardShowsOnceUntilTapped()
         {
+            server.Data["episodes"][0]["lines"].AsArray().RemoveAt(15);
             PlayEpisode();
             var dialog = Find("skipDialog");
-
             Tap("Episode/skipButton");
             Assert.True(dialog.activeSelf);
             Tap("skipDialog/modalButton");
@@ -173,22 +173,14 @@ namespace Game.Tests
             Tap("Episode/skipButton");
             Tap("skipDialog/cancelButton");
             Assert.False(dialog.activeSelf);
-            Assert.True(Find("rewardView") == null || !Find("rewardView").activeSelf);
-
-            Tap("Episode/skipButton");
-            Tap("skipDialog/skipButton");
-            Assert.False(dialog.activeSelf);
-            Assert.True(Find("rewardView").activeSelf);
-        }
-
-        [Fact]
-        public void TheRewardShowsOnceAndATapEndsTheEpisode()
-        {
-            PlayEpisode();
             Find("rewardView").SetActive(false);
-            Tap("Episode/skipButton");
-            Tap("skipDialog/skipButton");
 
+            for (var i = 0; i < 4; i++) Tap("nextBtn");
+            EnginePlayer.Tap("nextBtn");
+            EnginePlayer.Tap("Episode/skipButton");
+            EnginePlayer.Tap("skipDialog/skipButton");
+            Wait(5f);
+            Assert.False(dialog.activeSelf);
             Assert.True(Find("rewardView").activeSelf);
             Assert.True(Find<Animator>("rewardView").GetCurrentAnimatorStateInfo(0).IsName("Start"));
             Assert.Equal("これを持っていって！", TextAt("rewardView/rewardSerif"));

@@ -156,6 +156,7 @@ namespace Game.Tests
             Assert.False(Find<Button>("achievementWindowPrefab/receiveButton").interactable);
             Assert.Equal("ダンジョンを3回クリアする", TextAt("nextAchievementBalloon/description"));
             Assert.Equal(2, App.core.player.next_achievement.code);
+            Assert.False(Find("achievementAlert").activeSelf);
             Tap("achievementWindowPrefab/closeButton");
 
             Tap("loginBonusButton");

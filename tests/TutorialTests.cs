@@ -108,7 +108,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ARegistrationInProgressResumesAndAFinishedStoryAsksForTheNextStep()
+        public void ARegistrationInProgressResumesAndTheStockTutorialEndsWithItsStory()
         {
             StartAsNewPlayer();
             App.proxy.Post<PlayerVO>("player/create", "name", "ミナ", "title_code", 1);
@@ -122,7 +122,23 @@ namespace Game.Tests
             Tap("skipDialog/skipButton");
             Tap("rewardView");
             Assert.Equal("Home", SceneName());
-            Assert.Equal(TutorialVO.TutorialType.Function, App.core.player.tutorial.tutorial_type);
+            Assert.True(App.core.player.IsTutorialFinished);
+            Tap("layerManager/tutorial/nextButton");
+            App.proxy.Post<DungeonEntryVO>("dungeon/entry", "dungeon_code", 101);
+            Relaunch();
+            Tap("gameStartButton");
+            Assert.Equal("DungeonEntry", SceneName());
+        }
+
+        [Fact]
+        public void AFunctionStepTakesPlaceOnHomeWithoutTheHelp()
+        {
+            server.Data["tutorial_steps"] = JsonNode.Parse("[{\"tutorial_type\":3,\"story_code\":0,\"dungeon_code\":0,\"graphic_paths\":[]}]");
+            StartAsNewPlayer();
+            Register();
+            Assert.Equal("Home", SceneName());
+            Assert.True(App.core.player.tutorial.isInHome);
+            Assert.False(Shown("layerManager/tutorial"));
         }
 
         [Fact]

@@ -50,6 +50,12 @@ namespace Game.Tests
             Assert.True(Field<GameObject>(selected, "focus").activeSelf);
             Tap(EnginePlayer.PathOf(All<ItemCellView>().Single(c => c.gameObject.activeSelf && c.itemVO == items[4]).gameObject) + "/button");
             Assert.Single(All<ItemCellView>(), c => c.gameObject.activeSelf && Field<GameObject>(c, "focus").activeSelf);
+            condition.attribute_types.Add(1);
+            Wait(0.1f);
+            view.UpdateList();
+            Assert.True(Field<GameObject>(All<ItemCellView>().Single(c => c.gameObject.activeSelf && c.itemVO == items[4]), "focus").activeSelf);
+            condition.attribute_types.Clear();
+            view.UpdateList();
 
             view.Init(new UnitVO { attribute_type = 1 }, scene, new SceneAssets());
             Assert.Same(condition, App.core.unitComposeItemListConditionInfo);

@@ -34,7 +34,7 @@ namespace Scenes.Episode {
         /// is logged as narration, without a name or icon.
         /// </summary>
         public void Add(EpisodeLineVO vo) {
-            var text = EpisodeUtil.ExtractText(vo.content);
+            var text = EpisodeUtil.NormalizeText(EpisodeUtil.ExtractText(vo.content));
             if (text != string.Empty) {
                 var chara = view.charaStage.Chara(vo.target_code);
                 if (chara == null) {

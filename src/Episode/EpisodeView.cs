@@ -83,6 +83,7 @@ namespace Scenes.Episode {
             skipButton.SetActive(true);
 
             skipDialog.Init(() => {
+                StopAllCoroutines();
                 Finish();
             });
 

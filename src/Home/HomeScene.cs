@@ -533,6 +533,7 @@ namespace Scenes.Home
         void UpdateNextAchievement(AchievementVO vo)
         {
             this.vo.player.next_achievement = vo;
+            App.core.player.notification.achievement = vo != null && vo.completed;
             nextAchievementBalloon.UpdateData(vo);
             UpdateButtons();
         }

@@ -52,13 +52,13 @@ namespace Scenes.Item
         }
 
         /// <summary>
-        /// Lays the shown items out anew and scrolls to the row of the selected one.
+        /// Lays the shown items out anew on the cells it keeps, and scrolls to the row of the selected
+        /// one.
         /// </summary>
         public void Show(ItemListConditionInfo conditionInfo, ItemVO selectedItemVO)
         {
             this.conditionInfo = conditionInfo;
-            foreach (var cell in cells) Destroy(cell.gameObject);
-            cells.Clear();
+            foreach (var cell in cells) cell.SetActive(false);
             var shown = itemVOs.Where(IsDisplay).ToList();
             var rowTop = 0f;
             for (var i = 0; i < shown.Count; i++)
@@ -66,14 +66,14 @@ namespace Scenes.Item
                 var row = i / colNum;
                 if (i > 0 && i % colNum == 0) rowTop += CellHeightAtIndex(row - 1);
                 if (shown[i] == selectedItemVO) content.anchoredPosition = new Vector2(0f, rowTop);
-                var cell = content.gameObject.AddPrefab<ItemCellView>(cellBase.gameObject);
+                if (i == cells.Count) cells.Add(content.gameObject.AddPrefab<ItemCellView>(cellBase.gameObject));
+                var cell = cells[i];
                 cell.SetActive(true);
                 ((RectTransform)cell.transform).anchoredPosition = new Vector2(i % colNum * ColumnWidth, -rowTop);
                 cell.SetData(shown[i], assets.Find<Sprite>(shown[i].icon_path));
                 cell.ShowIcon();
                 cell.Init(c => onClick(c), c => onLongTap(c));
                 onInit(cell);
-                cells.Add(cell);
             }
         }
 
