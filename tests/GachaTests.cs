@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.Json.Nodes;
 using Core;
 using Core.VO;
 using Scenes.Gacha;
@@ -16,12 +17,6 @@ namespace Game.Tests
             return new GachaResultVO { reward = new RewardVO { content_type = type, rarity_type = rarity, name = "R" + rarity }, new_flg = isNew, converted_reward = converted };
         }
 
-        static string State(Component component)
-        {
-            var info = component.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0);
-            return new[] { "Draw", "Loop", "Open", "End" }.FirstOrDefault(info.IsName);
-        }
-
         [Fact]
         public void AGachaBannerShowsAPagePerGachaAtTheChosenOne()
         {
@@ -32,7 +27,7 @@ namespace Game.Tests
             var scene = Find<GachaScene>("Gacha");
             var pages = All<GachaPage>().Where(p => p.gameObject.activeSelf && p.transform.parent.name == "content").ToList();
             Assert.Equal(new[] { 1, 2 }, pages.Select(p => p.vo.code));
-            var toggles = new[] { "toggleBase", "toggleBase_1" }.Select(t => Find<Toggle>("scrollView/toggleContent/" + t)).ToList();
+            var toggles = new[] { "toggleBase", "toggleBase_1" }.Select(t => Find<Toggle>("_scrollView/toggleContent/" + t)).ToList();
             Assert.Equal(new[] { false, true }, toggles.Select(t => t.isOn));
             Assert.Same(scene.sceneAssets.Find<Sprite>("Gacha/Tab/1"), toggles[0].gameObject.FindDeep<Image>("Image").sprite);
             Assert.Equal(0x7c7c7cffu.ToColor(), toggles[0].gameObject.FindDeep<Image>("Image").color);
@@ -43,39 +38,48 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheDrawEffectMovesFromDrawToLoopAndASingleDrawOpensItsCard()
+        public void ADrawButtonDrawsOnTheServerPlaysItsCardsAndIntroducesEachResult()
         {
-            var jingles = new List<bool>();
-            var next = Make<Button>();
-            var single = Make<GachaDrawEffect>();
-            single.Init(new List<GachaResultVO> { Result(RewardType.Item, RarityType.Rare) }, jingles.Add);
-            single.Show(next);
-            var card = single.GetComponentsInChildrenOf<GachaResultCard>();
-            Assert.Equal("2", card[0].name);
-            Assert.True(card[0].gameObject.activeSelf);
-            Assert.Equal("Draw", State(single.effectPlayer));
+            server.Data["gachas"][0]["rewards"] = JsonNode.Parse("[{\"content_type\":1,\"rarity_type\":2,\"code\":102,\"avatar_code\":1,\"name\":\"レオ\",\"icon_path\":\"unit_102\",\"num\":1}]");
+            StartAsNewPlayer();
+            GachaScene.LoadDesignationPage(1);
+            Wait(1f);
+            var scene = Find<GachaScene>("Gacha");
+            var introducer = Find<GachaRewardIntroducer>("_rewardIntroducer");
+            var cover = Find("_fadeCover");
 
-            Tap(next.name);
-            Assert.Equal("Loop", State(single.effectPlayer));
-            Assert.Equal("Loop", State(Field<Animator>(card[0], "_animator")));
-            Assert.False(Field<bool>(single, "_finished"));
-            EnginePlayer.Tap(next.name);
-            Assert.Equal("Open", State(Field<Animator>(card[0], "_animator")));
-            Wait(0.1f);
-            Assert.True(Field<bool>(single, "_finished"));
-            Assert.Equal(new[] { false, false, true }, jingles);
+            Tap("pageBase/buttons/1");
+            Assert.True(cover.activeSelf);
+            var effect = All<GachaDrawEffect>().Single();
+            Assert.Equal(10, effect.GetComponentsInChildrenOf<GachaResultCard>().Length);
+            Tap("_nextButton");
+            Tap("_nextButton");
+            Assert.Empty(All<GachaDrawEffect>());
+            Assert.Single(introducer.GetComponentsInChildrenOf<NewUnitCutIn>());
+            Tap("_nextButton");
+            Assert.Empty(introducer.GetComponentsInChildrenOf<NewUnitCutIn>());
+            Assert.Equal("レオのかけら", Field<TextMesh>(introducer.GetComponentsInChildrenOf<GachaRewardIntroduction>().Single(), "_rewardName").text);
+            Tap("_skipButton");
+            Assert.Empty(introducer.GetComponentsInChildrenOf<GachaRewardIntroduction>());
+            Assert.False(cover.activeSelf);
 
-            var ten = Make<GachaDrawEffect>();
-            var results = Enumerable.Range(0, 12).Select(i => i % 2 == 0 ? Result(RewardType.Unit, RarityType.SRare) : Result(RewardType.UnitPiece, RarityType.Normal)).ToList();
-            ten.Init(results, jingles.Add);
-            ten.Show(next);
-            var cards = ten.GetComponentsInChildrenOf<GachaResultCard>();
-            Assert.Equal(10, cards.Length);
-            Assert.All(cards, c => Assert.StartsWith("_unitCardPrefab", c.name));
-            Tap(next.name);
-            Tap(next.name);
-            Assert.True(Field<bool>(ten, "_finished"));
-            Assert.Equal("End", State(ten.effectPlayer));
+            Tap("pageBase/buttons/0");
+            var card = All<GachaDrawEffect>().Single().GetComponentsInChildrenOf<GachaResultCard>().Single();
+            Tap("_nextButton");
+            EnginePlayer.Tap("_nextButton");
+            Assert.True(Field<Animator>(card, "_animator").GetCurrentAnimatorStateInfo(0).IsName("Open"));
+            Assert.Equal(6, Field<CriAtomSource>(scene.jingle, "source").cueId);
+            Wait(1f);
+            Assert.Single(introducer.GetComponentsInChildrenOf<GachaRewardIntroduction>());
+            Tap("_nextButton");
+            Assert.Empty(introducer.GetComponentsInChildrenOf<GachaRewardIntroduction>());
+            Assert.False(cover.activeSelf);
+
+            server.Data["gachas"].AsArray().RemoveAt(0);
+            Tap("pageBase/buttons/0");
+            Assert.Equal(new[] { "エラー: ガチャが見つかりません" }, Dialogs());
+            Assert.False(cover.activeSelf);
+            Assert.True(Find("content/pageBase").activeSelf);
         }
 
         [Fact]
@@ -109,40 +113,6 @@ namespace Game.Tests
             Tap(next.name);
             Assert.Equal("RCommon", Field<TextMesh>(introducer.GetComponentsInChildrenOf<GachaRewardIntroduction>().Single(), "_rewardName").text);
             Assert.Equal(7, jingle.cueId);
-
-            introducer.OnSkip();
-            Wait(0.1f);
-            Assert.Empty(introducer.GetComponentsInChildrenOf<GachaRewardIntroduction>());
-        }
-
-        [Fact]
-        public void FadeCoverTweensAndCallsBackAtTheEndAndPageButtonsCallTheListener()
-        {
-            var cover = Make<GachaFadeCover>();
-            typeof(GachaFadeCover).GetField("_fadeDuration", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(cover, 1f);
-            var renderer = Field<SpriteRenderer>(cover, "_spriteRenderer");
-            var done = 0;
-            cover.FadeOut(() => done++);
-            Assert.True(cover.gameObject.activeSelf);
-            Wait(0.5f);
-            Assert.InRange(renderer.color.a, 0.4f, 0.6f);
-            Assert.Equal(0, done);
-            Wait(0.6f);
-            Assert.Equal(1f, renderer.color.a);
-            Assert.Equal(1, done);
-            cover.FadeIn(() => done++);
-            Wait(1.1f);
-            Assert.Equal(0f, renderer.color.a);
-            Assert.Equal(2, done);
-
-            var page = Make<GachaPage>();
-            var gacha = new GachaVO { code = 5, slide_paths = new List<string>(), buttons = new List<GachaButtonVO> { new GachaButtonVO(), new GachaButtonVO() } };
-            page.Init(gacha, new SceneAssets());
-            var clicked = new List<GachaButtonVO>();
-            page.SetButtonClickListener((vo, button) => { Assert.Same(gacha, vo); clicked.Add(button); });
-            Tap(page.name + "/buttons/1");
-            Assert.Same(gacha.buttons[1], clicked.Single());
-            Assert.False(Find(page.name + "/buttons/2").activeSelf);
         }
     }
 

@@ -2,7 +2,9 @@
 // client's JSON requests from the game data in data.json, with each player's state in memory.
 // Rules: creating a user returns new credentials; a created player is PROGRESS until its next
 // read, then FINISH; showing the current tutorial step's story episode moves the tutorial on;
-// receiving presents moves them into the player's items.
+// receiving presents moves them into the player's items; a gacha draw picks that many rewards at
+// random from the gacha's list: a unit new to the player comes back as new and is kept, one it has
+// comes back as its unit pieces, and items go into the player's items.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -19,6 +21,8 @@ namespace GameServer
         const int Progress = 1;
         const int Finish = 2;
         const int DungeonEntry = 2;
+        const int Unit = 1;
+        const int UnitPiece = 2;
 
         class Player
         {
@@ -34,6 +38,7 @@ namespace GameServer
             public readonly Dictionary<int, int> Items = new Dictionary<int, int>();
             public readonly List<(int code, int num)> Presents = new List<(int, int)>();
             public readonly HashSet<int> ReceivedAchievements = new HashSet<int>();
+            public readonly HashSet<int> Units = new HashSet<int>();
             public int BonusDays;
             public DateTime? LastBonus;
         }
@@ -174,6 +179,7 @@ namespace GameServer
                 case "api/dungeon/drops": return Drops((int)body["dungeon_code"]);
                 case "api/dungeon/entry": return EnterDungeon(player, (int)body["dungeon_code"]);
                 case "api/gacha/list": return new JsonObject { ["gachas"] = Data["gachas"].DeepClone() };
+                case "api/gacha/draw": return DrawGacha(player, (int)body["code"], (int)body["num"]);
             }
             throw new ApiError(404, "not found: " + path);
         }
@@ -481,6 +487,41 @@ namespace GameServer
             player.Status = DungeonEntry;
             player.DungeonEntry = new JsonObject { ["dungeon_code"] = dungeonCode };
             return player.DungeonEntry.DeepClone();
+        }
+
+        #endregion
+
+        #region Gacha
+
+        JsonNode DrawGacha(Player player, int code, int num)
+        {
+            var gacha = Data["gachas"].AsArray().FirstOrDefault(g => (int)g["code"] == code);
+            if (gacha == null) throw new ApiError(404, "ガチャが見つかりません");
+            var rewards = gacha["rewards"].AsArray();
+            var results = new JsonArray();
+            for (var i = 0; i < num; i++)
+            {
+                var reward = rewards[Random.Shared.Next(rewards.Count)].DeepClone();
+                var result = new JsonObject { ["reward"] = reward, ["new_flg"] = false };
+                if ((int)reward["content_type"] != Unit)
+                {
+                    Give(player, (int)reward["code"], (int)reward["num"]);
+                }
+                else if (player.Units.Add((int)reward["code"]))
+                {
+                    result["new_flg"] = true;
+                }
+                else
+                {
+                    var pieces = reward.DeepClone();
+                    pieces["content_type"] = UnitPiece;
+                    pieces["name"] = (string)reward["name"] + "のかけら";
+                    pieces["num"] = Data["unit_pieces"].DeepClone();
+                    result["converted_reward"] = pieces;
+                }
+                results.Add(result);
+            }
+            return new JsonObject { ["results"] = results };
         }
 
         #endregion
