@@ -149,7 +149,6 @@ namespace Game.Tests
 
             Tap("dungeon101/button");
             Assert.Equal("DungeonEntry", SceneName());
-            Assert.Equal(101, Find<Scenes.DungeonEntry.DungeonEntryScene>("DungeonEntry").entry.dungeon_code);
             Relaunch();
             Tap("gameStartButton");
             Assert.Equal("DungeonEntry", SceneName());

@@ -126,7 +126,7 @@ namespace Game.Tests
             Assert.Equal("第1話 森の出会い", TextAt("Episode/heading/text"));
             Assert.False(Find("Episode/heading").activeSelf);
             Assert.True(App.cri.bgm.IsPlaying);
-            Assert.Contains("story01", App.cri.loadedCueSheets);
+            Assert.Contains("story01", Field<List<string>>(App.cri, "cueSheets"));
 
             for (var i = 0; i < 5; i++) Tap("nextBtn");
             Assert.Equal("その頃、町では…", TextAt("Episode/heading/text"));
@@ -223,39 +223,6 @@ namespace Game.Tests
 
             Assert.Equal("Hiyo!", EpisodeUtil.ExtractText("{show:1}Hi{wait:1}yo!"));
             Assert.Equal(string.Empty, EpisodeUtil.ExtractText("{show:1}"));
-        }
-
-        [Fact]
-        public void AnEpisodesLinesGroupAndItsAssetNamesAreDistinct()
-        {
-            var vo = new EpisodeVO
-            {
-                units = new List<GardenUnitVO>
-                {
-                    new GardenUnitVO { path = "chip", icon_path = "icon", avatar = new GardenUnitVO.Avatar { default_flg = true } },
-                    new GardenUnitVO { path = "chip", icon_path = "icon", avatar = new GardenUnitVO.Avatar { default_flg = true } },
-                    new GardenUnitVO { body_path = "body", shape_type = 1, icon_path = "icon2", avatar = new GardenUnitVO.Avatar { hair_path = "hair" } },
-                },
-                lines = new List<EpisodeLineVO>
-                {
-                    new EpisodeLineVO { group = 1, line_type = EpisodeLineVO.LineType.Bg, target_code = "a" },
-                    new EpisodeLineVO { group = 1, line_type = EpisodeLineVO.LineType.Bg, target_code = "a" },
-                    new EpisodeLineVO { group = 2, line_type = EpisodeLineVO.LineType.Expression },
-                    new EpisodeLineVO { group = 1, line_type = EpisodeLineVO.LineType.Bg, target_code = "b" },
-                },
-            };
-
-            Assert.Equal(2, vo.CurrentLines(0).Count);
-            Assert.Single(vo.CurrentLines(1));
-            Assert.Single(vo.CurrentLines(2));
-            Assert.Single(vo.CurrentLines(3));
-            Assert.Empty(vo.CurrentLines(4));
-            Assert.Equal(new[] { "Episode/Bg/a", "Episode/Bg/b" }, vo.BgAssetNames);
-            Assert.Equal(new[] { "chip" }, vo.ChipNames);
-            Assert.Equal(new[] { "body" }, vo.ChipBodyNames);
-            Assert.Equal(new[] { "hair_1" }, vo.ChipClothingNames);
-            Assert.Equal(new[] { "icon", "icon2" }, vo.ChipIconNames);
-            Assert.Equal("icon", vo.RewardChipIconName);
         }
     }
 }

@@ -32,9 +32,9 @@ namespace Game.Tests
             Assert.Same(scene.sceneAssets.Find<Sprite>("Gacha/Tab/1"), toggles[0].gameObject.FindDeep<Image>("Image").sprite);
             Assert.Equal(0x7c7c7cffu.ToColor(), toggles[0].gameObject.FindDeep<Image>("Image").color);
             Assert.Equal(Color.white, toggles[1].gameObject.FindDeep<Image>("Image").color);
-            Assert.Same(scene.sceneAssets.Find<Sprite>("Gacha/Slide/1_1"), Field<Image>(pages[0], "slide").sprite);
+            Assert.Same(scene.sceneAssets.Find<Sprite>("Gacha/Slide/1_1"), Field<Image>(pages[0], "_slide").sprite);
             Wait(3f);
-            Assert.Same(scene.sceneAssets.Find<Sprite>("Gacha/Slide/1_2"), Field<Image>(pages[0], "slide").sprite);
+            Assert.Same(scene.sceneAssets.Find<Sprite>("Gacha/Slide/1_2"), Field<Image>(pages[0], "_slide").sprite);
         }
 
         [Fact]
@@ -48,7 +48,7 @@ namespace Game.Tests
             var introducer = Find<GachaRewardIntroducer>("_rewardIntroducer");
             var cover = Find("_fadeCover");
 
-            Tap("pageBase/buttons/1");
+            Tap("pageBase/_buttons/1");
             Assert.True(cover.activeSelf);
             var effect = All<GachaDrawEffect>().Single();
             Assert.Equal(10, effect.GetComponentsInChildrenOf<GachaResultCard>().Length);
@@ -63,7 +63,7 @@ namespace Game.Tests
             Assert.Empty(introducer.GetComponentsInChildrenOf<GachaRewardIntroduction>());
             Assert.False(cover.activeSelf);
 
-            Tap("pageBase/buttons/0");
+            Tap("pageBase/_buttons/0");
             var card = All<GachaDrawEffect>().Single().GetComponentsInChildrenOf<GachaResultCard>().Single();
             Tap("_nextButton");
             EnginePlayer.Tap("_nextButton");
@@ -76,7 +76,7 @@ namespace Game.Tests
             Assert.False(cover.activeSelf);
 
             server.Data["gachas"].AsArray().RemoveAt(0);
-            Tap("pageBase/buttons/0");
+            Tap("pageBase/_buttons/0");
             Assert.Equal(new[] { "エラー: ガチャが見つかりません" }, Dialogs());
             Assert.False(cover.activeSelf);
             Assert.True(Find("content/pageBase").activeSelf);
@@ -108,7 +108,7 @@ namespace Game.Tests
             Assert.Equal(4, jingle.cueId);
             Tap(next.name);
             var evolve = introducer.GetComponentsInChildrenOf<EvolveUnitCutIn>().Single();
-            Assert.Equal("80", Field<TextMesh>(evolve, "afterLevel").text);
+            Assert.Equal("80", Field<TextMesh>(evolve, "_afterLevel").text);
             Assert.Equal(5, jingle.cueId);
             Tap(next.name);
             Assert.Equal("RCommon", Field<TextMesh>(introducer.GetComponentsInChildrenOf<GachaRewardIntroduction>().Single(), "_rewardName").text);

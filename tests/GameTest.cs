@@ -114,11 +114,6 @@ namespace Game.Tests
             return found != null && found.activeInHierarchy;
         }
 
-        protected static string[] Screen()
-        {
-            return EnginePlayer.Screen().ToArray();
-        }
-
         /// <summary>
         /// The name of the last loaded scene.
         /// </summary>
@@ -188,7 +183,7 @@ namespace Game.Tests
         /// </summary>
         protected static T Make<T>() where T : Component
         {
-            return ((GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>(typeof(T).Name))).GetComponent<T>();
+            return UnityEngine.Object.Instantiate(Resources.Load<GameObject>(typeof(T).Name)).GetComponent<T>();
         }
 
         protected static T Field<T>(object target, string name)

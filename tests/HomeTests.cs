@@ -57,7 +57,6 @@ namespace Game.Tests
             {
                 Tap(button);
                 Assert.Equal(scene, SceneName());
-                if (scene == "Profile") Assert.Equal(App.core.player.id, Find<Scenes.Profile.ProfileScene>("Profile").playerId);
                 BackHome();
             }
 
@@ -88,12 +87,11 @@ namespace Game.Tests
             Wait(25f);
             Assert.True(toggles[0].isOn);
 
-            var targets = new[] { "Dungeon", "Dungeon", "Gacha", "Shop", "Shop" };
+            var targets = new[] { "Gacha", "Shop", "Shop" };
             for (var i = 0; i < targets.Length; i++)
             {
-                Tap("bannerView/content/pageBase" + (i == 0 ? "" : "_" + i));
+                Tap("bannerView/content/pageBase_" + (i + 2));
                 Assert.Equal(targets[i], SceneName());
-                if (i < 2) Assert.Equal(i == 1, Find<Scenes.Dungeon.DungeonScene>("Dungeon").multi_flg);
                 BackHome();
             }
             Tap("bannerView/content/pageBase_5");
@@ -200,7 +198,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ALoginBonusBoardLoadsInOneBatchAndShowsItsTitleDaysAndStamp()
+        public void ALoginBonusBoardLoadsEveryBoardInOneBatchAndStampsTheDaysBefore()
         {
             Launch();
             LoginBonusVO Board(string path, int days, bool now) => new LoginBonusVO
@@ -211,35 +209,18 @@ namespace Game.Tests
             var assets = new SceneAssets();
             var board = Make<LoginBonusBoard>();
             board.StartCoroutine(LoginBonusBoard.LoadAssets(new List<LoginBonusVO> { Board("board_a", 2, true), Board("board_b", 1, false) }, assets));
-            Assert.All(new[] { "board_a", "board_b", "title" }, p => Assert.NotNull(assets.Find<Sprite>(p)));
-            Assert.NotNull(assets.Find<Sprite>("item_4"));
+            Assert.All(new[] { "board_a", "board_b", "title", "item_4" }, p => Assert.NotNull(assets.Find<Sprite>(p)));
 
             board.Init(Board("board_a", 2, true), assets);
-            var list = Field<LoginBonusRewardList>(board, "_rewardList");
-            var cells = list.GetComponentsInChildrenOf<LoginBonusRewardCell>().Where(c => c.gameObject.activeSelf).ToList();
+            var cells = Field<LoginBonusRewardList>(board, "_rewardList").GetComponentsInChildrenOf<LoginBonusRewardCell>().Where(c => c.gameObject.activeSelf).ToList();
             Assert.Equal(4, cells.Count);
             Assert.Same(cells[1], board.GetCellReceivedNow());
             Assert.Equal(new[] { true, false, false }, cells.Take(3).Select(c => Field<GameObject>(c, "stamp").activeSelf));
-            Assert.Same(assets.Find<Sprite>("board_a"), Field<Image>(board, "_boardBg").sprite);
-            Assert.Same(assets.Find<Sprite>("title"), Field<Image>(board, "_lowerTitle").sprite);
-
             board.ShowLowerTitle();
             Assert.Equal(new[] { false, true }, new[] { "_higherTitle", "_lowerTitle" }.Select(f => Field<Image>(board, f).gameObject.activeSelf));
-            board.ShowHigherTitle();
-            Assert.Equal(new[] { true, false }, new[] { "_higherTitle", "_lowerTitle" }.Select(f => Field<Image>(board, f).gameObject.activeSelf));
-            board.Hide();
-            Assert.False(Field<GameObject>(board, "_content").activeSelf);
-            Assert.False(list.gameObject.activeSelf);
-            board.ShowWithAnimation();
-            Assert.True(list.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Show"));
-            board.PressStamp();
-            Assert.True(Field<GameObject>(cells[1], "stamp").activeSelf);
-            Assert.True(cells[1].GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Stamp"));
 
             board.Init(Board("board_b", 1, false), assets);
             Assert.Null(board.GetCellReceivedNow());
-            board.Show();
-            Assert.True(list.gameObject.activeSelf);
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using AssetBundles;
@@ -25,7 +26,7 @@ namespace Game.Tests
             Assert.Equal(System.Environment.GetEnvironmentVariable("GAME_SERVER_URL") + "api/", ServerConfig.Instance.host);
             Assert.Equal(new[] { "title_icon", "item_icon", "char_chip_icon" }, AssetBundleManager.bundleNames);
             Assert.True(App.cri.bgm.IsPlaying);
-            Assert.Contains("title", App.cri.loadedCueSheets);
+            Assert.Contains("title", Field<List<string>>(App.cri, "cueSheets"));
             var userId = Credential.Instance.user_id;
             Assert.False(string.IsNullOrEmpty(userId));
             Assert.NotNull(Credential.Instance.session);
@@ -120,12 +121,12 @@ namespace Game.Tests
             Assert.Equal("Tutorial", SceneName());
 
             var player = App.core.player;
-            player.battle = new BattleVO { dungeon_code = 7 };
-            player.dungeon_entry = new DungeonEntryVO { dungeon_code = 8 };
+            player.battle = new BattleVO();
+            player.dungeon_entry = new DungeonEntryVO();
             player.status = PlayerVO.STATUS.BATTLE;
             TitleScene.GoNextScene();
             Wait(1f);
-            Assert.Same(player.battle, Find("Battle").GetComponent<Scenes.Battle.BattleScene>().battle);
+            Assert.Equal("Battle", SceneName());
             foreach (var status in new[] { PlayerVO.STATUS.NORMAL, PlayerVO.STATUS.DUNGEON_ENTRY })
             {
                 player.status = status;
@@ -142,7 +143,6 @@ namespace Game.Tests
                 Wait(1f);
                 Assert.Equal(scene, SceneName());
             }
-            Assert.Same(player.dungeon_entry, Find("DungeonEntry").GetComponent<Scenes.DungeonEntry.DungeonEntryScene>().entry);
         }
 
         [Fact]

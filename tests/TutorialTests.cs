@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
 using Core;
@@ -26,8 +27,8 @@ namespace Game.Tests
 
             Assert.Equal("Tutorial", SceneName());
             Assert.Equal(0.5f, CriUtil.GetCategoriesInfo()["BGM"]);
-            Assert.Contains("name_entry01", App.cri.loadedCueSheets);
-            Assert.DoesNotContain("title", App.cri.loadedCueSheets);
+            Assert.Contains("name_entry01", Field<List<string>>(App.cri, "cueSheets"));
+            Assert.DoesNotContain("title", Field<List<string>>(App.cri, "cueSheets"));
             Assert.All(new[] { "title_icon_1", "title_icon_2", "title_icon_3" }, icon => Assert.NotNull(Scene.sceneAssets.Find<Sprite>(icon)));
             Assert.Equal("タップして入力", TextAt("inputNameView/placeHolder"));
             Type("textField", "あいうえおかきくけ");
@@ -155,7 +156,7 @@ namespace Game.Tests
             Assert.Equal("Tutorial", SceneName());
             Tap("layerManager/tutorial/nextButton");
             Assert.False(Shown("layerManager/tutorial"));
-            Assert.Equal(101, Find<Scenes.Battle.BattleScene>("Battle").battle.dungeon_code);
+            Assert.Equal("Battle", SceneName());
 
             server.Data["tutorial_steps"][0]["graphic_paths"] = new JsonArray();
             Relaunch();

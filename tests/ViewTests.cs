@@ -44,7 +44,7 @@ namespace Game.Tests
             Assert.Equal(5, scene.cri.cueId);
             Assert.Same(items[2], view.selectedItemVO);
             var put = Field<UnitComposePutItemDialogView>(view, "putItemView");
-            Assert.Same(items[2], put.itemVO);
+            Assert.Equal("item3", Field<Text>(put, "itemName").text);
             Assert.True(put.gameObject.activeSelf);
             var selected = All<ItemCellView>().Single(c => c.gameObject.activeSelf && c.itemVO == items[2]);
             Assert.True(Field<GameObject>(selected, "focus").activeSelf);
@@ -64,7 +64,7 @@ namespace Game.Tests
             condition.attribute_types.Add(1);
             view.UpdateList();
             Assert.Null(view.selectedItemVO);
-            Assert.Null(put.itemVO);
+            Assert.Equal(string.Empty, Field<Text>(put, "itemName").text);
             Wait(0.1f);
             Assert.Equal(4, All<ItemCellView>().Count(c => c.gameObject.activeSelf && c.transform.parent.name == "content"));
         }

@@ -45,23 +45,15 @@ public static class GameObjectExtensions
     }
 
     /// <summary>
-    /// Finds a descendant by name at any depth; Transform.Find makes a missing one on a placeholder.
+    /// Finds a descendant by name at any depth, a child before the children's descendants.
     /// </summary>
     public static GameObject FindDeep(this GameObject parent, string name)
     {
-        var found = FindInChildren(parent, name);
-        if (found != null) return found;
-        var made = parent.transform.Find(name);
-        return made == null ? null : made.gameObject;
-    }
-
-    static GameObject FindInChildren(GameObject parent, string name)
-    {
+        var child = parent.transform.Find(name);
+        if (child != null) return child.gameObject;
         for (var i = 0; i < parent.transform.childCount; i++)
         {
-            var child = parent.transform.GetChild(i).gameObject;
-            if (child.name == name) return child;
-            var found = FindInChildren(child, name);
+            var found = parent.transform.GetChild(i).gameObject.FindDeep(name);
             if (found != null) return found;
         }
         return null;

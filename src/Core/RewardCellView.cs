@@ -14,11 +14,8 @@ namespace Core
         [SerializeField] GameObject frame;
         [SerializeField] Text number;
 
-        public RewardVO vo { get; private set; }
-
         public void Init(RewardVO vo, Sprite icon)
         {
-            this.vo = vo;
             this.icon.sprite = icon;
             bg.SetActive(false);
             frame.SetActive(false);

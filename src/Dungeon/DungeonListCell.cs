@@ -12,10 +12,14 @@ namespace Scenes.Dungeon
     /// </summary>
     public class DungeonListCell : BaseScript
     {
-        [SerializeField] Text dungeonName;
-        [SerializeField] Text rp;
-        [SerializeField] Button button;
-        [SerializeField] Button dropItemButton;
+        [SerializeField]
+        private Text dungeonName;
+        [SerializeField]
+        private Text rp;
+        [SerializeField]
+        private Button button;
+        [SerializeField]
+        private Button dropItemButton;
 
         public void Init(DungeonVO dungeon, Action<DungeonVO> onClickCell, Action<DungeonVO> onClickDropItem, bool multiFlg)
         {

@@ -11,7 +11,8 @@ namespace Scenes.Dungeon
     /// </summary>
     public class DungeonListView : BaseScript
     {
-        [SerializeField] DungeonListCell cellBase;
+        [SerializeField]
+        private DungeonListCell cellBase;
 
         public void Init(List<DungeonVO> dungeons, SceneAssets assets, Action<DungeonVO> onClickCell, Action<DungeonVO> onClickDropItem, bool multiFlg)
         {

@@ -16,12 +16,18 @@ namespace Scenes.Dungeon
     /// </summary>
     public class DungeonScene : BaseScene
     {
-        [SerializeField] DungeonSelectView selectView;
-        [SerializeField] Text headerTitle;
-        [SerializeField] Button backButton;
-        [SerializeField] GameObject dropItemList;
-        [SerializeField] DropItemCell dropItemCellBase;
-        [SerializeField] Button dropItemCloseButton;
+        [SerializeField]
+        private DungeonSelectView selectView;
+        [SerializeField]
+        private Text headerTitle;
+        [SerializeField]
+        private Button backButton;
+        [SerializeField]
+        private GameObject dropItemList;
+        [SerializeField]
+        private DropItemCell dropItemCellBase;
+        [SerializeField]
+        private Button dropItemCloseButton;
 
         public CriAtomSource cri;
 

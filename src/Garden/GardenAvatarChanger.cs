@@ -7,6 +7,5 @@ namespace Scenes.Garden
     /// </summary>
     public class GardenAvatarChanger : MonoBehaviour
     {
-        [SerializeField] Script_SpriteStudio_Root root;
     }
 }

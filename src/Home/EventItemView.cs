@@ -10,8 +10,10 @@ namespace Scenes.Home
     /// </summary>
     public class EventItemView : BaseScript
     {
-        [SerializeField] Image icon;
-        [SerializeField] Text num;
+        [SerializeField]
+        private Image icon;
+        [SerializeField]
+        private Text num;
 
         SceneAssets sceneAssets;
 

@@ -15,8 +15,11 @@ namespace Scenes.Home
             None,
         }
 
-        [SerializeField] Button tapArea;
-        [SerializeField] CriAtomSource voice;
+        [SerializeField]
+
+        private Button tapArea;
+        [SerializeField]
+        private CriAtomSource voice;
 
         List<int> voices = new List<int>();
         int nextVoice;

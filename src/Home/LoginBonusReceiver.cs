@@ -11,8 +11,10 @@ namespace Scenes.Home
     /// </summary>
     public class LoginBonusReceiver : BaseScript
     {
-        [SerializeField] LoginBonusBoard board;
-        [SerializeField] Button tapArea;
+        [SerializeField]
+        private LoginBonusBoard board;
+        [SerializeField]
+        private Button tapArea;
 
         void Awake()
         {

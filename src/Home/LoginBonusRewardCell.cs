@@ -1,5 +1,4 @@
 using Core;
-using Core.VO;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -10,16 +9,19 @@ namespace Scenes.Home
     /// </summary>
     public class LoginBonusRewardCell : BaseScript
     {
-        [SerializeField] Image icon;
-        [SerializeField] Text day;
-        [SerializeField] GameObject stamp;
+        [SerializeField]
+        private Image icon;
+        [SerializeField]
+        private Text day;
+        [SerializeField]
+        private GameObject stamp;
 
         Animator Anim
         {
             get { return GetComponent<Animator>(); }
         }
 
-        public void Init(int day, RewardVO reward, Sprite icon, bool received)
+        public void Init(int day, Sprite icon, bool received)
         {
             this.day.text = day.ToString();
             this.icon.sprite = icon;

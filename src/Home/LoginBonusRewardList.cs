@@ -10,7 +10,8 @@ namespace Scenes.Home
     /// </summary>
     public class LoginBonusRewardList : BaseScript
     {
-        [SerializeField] LoginBonusRewardCell cellBase;
+        [SerializeField]
+        private LoginBonusRewardCell cellBase;
 
         readonly List<LoginBonusRewardCell> cells = new List<LoginBonusRewardCell>();
         LoginBonusVO vo;
@@ -34,7 +35,7 @@ namespace Scenes.Home
             {
                 var cell = AddPrefab<LoginBonusRewardCell>(cellBase.gameObject);
                 cell.SetActive(true);
-                cell.Init(i + 1, vo.rewards[i], sceneAssets.Find<Sprite>(vo.rewards[i].icon_path), i < stamped);
+                cell.Init(i + 1, sceneAssets.Find<Sprite>(vo.rewards[i].icon_path), i < stamped);
                 cells.Add(cell);
             }
         }

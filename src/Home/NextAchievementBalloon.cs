@@ -12,10 +12,14 @@ namespace Scenes.Home
     /// </summary>
     public class NextAchievementBalloon : BaseScript
     {
-        [SerializeField] GameObject balloon;
-        [SerializeField] Text description;
-        [SerializeField] Image rewardIcon;
-        [SerializeField] Button receiveButton;
+        [SerializeField]
+        private GameObject balloon;
+        [SerializeField]
+        private Text description;
+        [SerializeField]
+        private Image rewardIcon;
+        [SerializeField]
+        private Button receiveButton;
 
         SceneAssets sceneAssets;
         Action<AchievementVO> onUpdate;

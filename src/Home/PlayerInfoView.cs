@@ -10,9 +10,12 @@ namespace Scenes.Home
     /// </summary>
     public class PlayerInfoView : BaseScript
     {
-        [SerializeField] Button button;
-        [SerializeField] Text playerName;
-        [SerializeField] Image titleIcon;
+        [SerializeField]
+        private Button button;
+        [SerializeField]
+        private Text playerName;
+        [SerializeField]
+        private Image titleIcon;
 
         public void Init(Action onClick)
         {

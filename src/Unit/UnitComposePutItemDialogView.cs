@@ -12,17 +12,13 @@ namespace Scenes.Unit
     {
         [SerializeField] Text itemName;
 
-        public ItemVO itemVO { get; private set; }
-
         public void PutItem(ItemVO itemVO)
         {
-            this.itemVO = itemVO;
             itemName.text = itemVO.name;
         }
 
         public void RemoveItem()
         {
-            itemVO = null;
             itemName.text = string.Empty;
         }
 

@@ -401,7 +401,7 @@ namespace GameServer
 
         JsonNode Achievements(Player player)
         {
-            return new JsonObject { ["achievements"] = Data["achievements"].DeepClone(), ["next_achievement"] = NextAchievement(player) };
+            return new JsonObject { ["next_achievement"] = NextAchievement(player) };
         }
 
         JsonNode ReceiveAchievement(Player player, int code)

@@ -71,9 +71,6 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData
     {
-        public PointerEventData(EventSystem eventSystem)
-        {
-        }
     }
 
     public interface IPointerDownHandler

@@ -1,6 +1,6 @@
 // Engine stand-in for Unity: GameObject. A placeholder (a scene root, a prefab from Resources or a
 // bundle, or what was filled in for a serialized field) answers GetComponent with a blank component
-// when it has none, as DESIGN.md describes; objects that code makes with new GameObject are plain.
+// when it has none, as the README describes.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,14 +20,6 @@ namespace UnityEngine
         public Transform transform { get; }
 
         public int layer { get; set; }
-
-        public GameObject() : this("New Game Object")
-        {
-        }
-
-        public GameObject(string name) : this(name, false, false)
-        {
-        }
 
         internal GameObject(string name, bool placeholder, bool isAsset)
         {

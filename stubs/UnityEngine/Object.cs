@@ -24,11 +24,6 @@ namespace UnityEngine
             EnginePlayer.MarkForDestroy(obj);
         }
 
-        public static Object Instantiate(Object original)
-        {
-            return EnginePlayer.Clone(original);
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)EnginePlayer.Clone(original);
@@ -61,11 +56,6 @@ namespace UnityEngine
         public override int GetHashCode()
         {
             return base.GetHashCode();
-        }
-
-        public override string ToString()
-        {
-            return name;
         }
     }
 

@@ -15,11 +15,6 @@ namespace UnityEngine.SceneManagement
     {
         public string name { get; internal set; }
 
-        public bool isLoaded
-        {
-            get { return GetRootGameObjects().Length > 0; }
-        }
-
         public GameObject[] GetRootGameObjects()
         {
             var sceneName = name;

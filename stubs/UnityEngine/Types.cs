@@ -22,11 +22,6 @@ namespace UnityEngine
         {
             get { return new Vector2(0f, 0f); }
         }
-
-        public override string ToString()
-        {
-            return "(" + x + ", " + y + ")";
-        }
     }
 
     public struct Vector3
@@ -62,11 +57,6 @@ namespace UnityEngine
         {
             get { return new Color(1f, 1f, 1f, 1f); }
         }
-
-        public override string ToString()
-        {
-            return "RGBA(" + r + ", " + g + ", " + b + ", " + a + ")";
-        }
     }
 
     public struct Rect
@@ -98,7 +88,6 @@ namespace UnityEngine
 
     public enum TextureWrapMode
     {
-        Repeat,
         Clamp
     }
 
@@ -120,11 +109,6 @@ namespace UnityEngine
         public static float deltaTime
         {
             get { return EnginePlayer.FrameTime; }
-        }
-
-        public static float time
-        {
-            get { return EnginePlayer.time; }
         }
     }
 

@@ -8,6 +8,5 @@ namespace Core.VO
     [Serializable]
     public class BattleVO
     {
-        public int dungeon_code;
     }
 }

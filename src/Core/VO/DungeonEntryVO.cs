@@ -8,6 +8,5 @@ namespace Core.VO
     [Serializable]
     public class DungeonEntryVO
     {
-        public int dungeon_code;
     }
 }

@@ -28,11 +28,6 @@ namespace Jalriren.Cri
             get { return bgmPlayer; }
         }
 
-        public IReadOnlyList<string> loadedCueSheets
-        {
-            get { return cueSheets; }
-        }
-
         public static string FolderPath
         {
             get { return Path.Combine(Application.persistentDataPath, "cri"); }
