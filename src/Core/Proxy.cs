@@ -35,7 +35,8 @@ namespace Core
         }
 
         /// <summary>
-        /// Sends a request (a GET without a body); a failure rejects with the server's message.
+        /// Sends a request (a GET without a body); the promise settles when the reply is in, and a
+        /// failure rejects it with the server's message.
         /// </summary>
         public Promise<T> Send<T>(string url, string json)
         {
