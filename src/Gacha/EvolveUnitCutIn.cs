@@ -24,7 +24,7 @@ namespace Scenes.Gacha
 
     public void Init(int code, int avatarCode, RarityType beforeRarity, RarityType afterRarity, SceneAssets sceneAssets)
     {
-      _unit.sprite = sceneAssets.Find<Sprite>("Unit/" + code + "/" + avatarCode);
+      _unit.sprite = sceneAssets.Find<Sprite>(RewardVO.UnitSpritePath(code, avatarCode));
       for (var i = 0; i < _beforeStars.Count; i++) _beforeStars[i].SetActive(i == (int)beforeRarity);
       for (var i = 0; i < _afterStars.Count; i++) _afterStars[i].SetActive(i == (int)afterRarity);
     }

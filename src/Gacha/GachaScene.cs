@@ -73,7 +73,7 @@ namespace Scenes.Gacha
     {
       yield return RewardVO.LoadAssets(sceneAssets, results.Select(r => r.GetRewardForView()).ToList());
       yield return sceneAssets.Load(results.Where(r => r.reward.content_type == RewardType.Unit)
-        .Select(r => "Unit/" + r.reward.code + "/" + r.reward.avatar_code).ToList(), typeof(Sprite));
+        .Select(r => RewardVO.UnitSpritePath(r.reward.code, r.reward.avatar_code)).ToList(), typeof(Sprite));
       App.layer.modal.HideLoading();
       var covered = false;
       _fadeCover.FadeOut(() => covered = true);

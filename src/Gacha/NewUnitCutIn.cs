@@ -21,7 +21,7 @@ namespace Scenes.Gacha
 
     public void Init(int code, int avatarCode, RarityType rarity, SceneAssets sceneAssets)
     {
-      _unit.sprite = sceneAssets.Find<Sprite>("Unit/" + code + "/" + avatarCode);
+      _unit.sprite = sceneAssets.Find<Sprite>(RewardVO.UnitSpritePath(code, avatarCode));
       for (var i = 0; i < _stars.Count; i++) _stars[i].SetActive(i == (int)rarity);
     }
   }

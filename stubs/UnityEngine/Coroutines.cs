@@ -52,18 +52,19 @@ namespace UnityEngine
     {
         internal Action onYield;
 
-        public bool isDone { get; internal set; } = true;
-
         /// <summary>
-        /// Does at once the work that the operation waits for, the first time a coroutine yields on it.
+        /// Done once its work has run: at once, the first time a coroutine yields on it.
         /// </summary>
+        public bool isDone
+        {
+            get { return onYield == null; }
+        }
+
         internal void Yielded()
         {
             var work = onYield;
             onYield = null;
-            if (work == null) return;
-            work();
-            isDone = true;
+            if (work != null) work();
         }
     }
 

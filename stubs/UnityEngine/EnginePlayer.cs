@@ -357,9 +357,7 @@ namespace UnityEngine
                         return;
                     case AsyncOperation operation:
                         operation.Yielded();
-                        if (operation.isDone) continue;
-                        c.waitFor = () => operation.isDone;
-                        return;
+                        continue;
                     case WaitForSeconds wait:
                         c.resumeFrame = frameCount + 1;
                         c.resumeTime = time + wait.seconds;

@@ -74,7 +74,7 @@ namespace UnityEngine.Networking
 
         public AsyncOperation SendWebRequest()
         {
-            return new AsyncOperation { isDone = false, onYield = Send };
+            return new AsyncOperation { onYield = Send };
         }
 
         void Send()

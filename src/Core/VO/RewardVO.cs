@@ -19,6 +19,14 @@ namespace Core.VO
         public int num;
         public bool get_flg;
 
+        /// <summary>
+        /// The sprite of a unit in one of its avatars.
+        /// </summary>
+        public static string UnitSpritePath(int code, int avatarCode)
+        {
+            return "Unit/" + code + "/" + avatarCode;
+        }
+
         public bool IsUnitPiece()
         {
             return content_type == RewardType.UnitPiece;
