@@ -74,6 +74,8 @@ namespace Game.Tests
         [Fact]
         public void DialogueGoesToTheSpeakersBalloonOrTheNarratorAndCommandsMoveTheCharacters()
         {
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
             PlayEpisode();
 
             Assert.Equal(-458f, ((RectTransform)Chara("101").transform).anchoredPosition.x);
@@ -111,6 +113,7 @@ namespace Game.Tests
             Tap("nextBtn");
             Assert.Equal("ユウキは二人と森の奥へ向かった。", Field<Text>(Field<EpisodeSerifView>(View.serifStage, "narratorBase"), "serif").text);
             Assert.All(Serifs, serif => Assert.False(serif.gameObject.activeSelf));
+            System.Globalization.CultureInfo.CurrentCulture = culture;
         }
 
         [Fact]

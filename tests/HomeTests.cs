@@ -97,6 +97,12 @@ namespace Game.Tests
             Tap("bannerView/content/pageBase_5");
             Assert.Equal(1, Field<CriAtomSource>(Scene, "cri").cueId);
             Assert.Equal(new[] { Shared.Utils.URLUtil.GetInformation() + "/news1" }, EnginePlayer.openedUrls);
+
+            view = Find<BannerView>("bannerView");
+            var banners = new[] { "a", "b", "c" }.Select(path => new BannerVO { banner_file_path = path }).ToList();
+            view.Show(banners, new Dictionary<string, Texture2D> { { "a", null }, { "b", null } }, null);
+            Wait(10.5f);
+            Assert.True(Field<List<Toggle>>(view, "toggles")[0].isOn);
         }
 
         [Fact]

@@ -37,6 +37,11 @@ namespace Game.Tests
             Relaunch();
             Assert.Equal(Color.white, Find<Text>("Title/version").color);
             Assert.Equal(userId, Credential.Instance.user_id);
+
+            Credential.Instance.token = "refused";
+            Credential.Instance.Save();
+            Relaunch();
+            Assert.Equal(new[] { "エラー: ユーザーが見つかりません" }, Dialogs());
             Debug.isDebugBuild = true;
         }
 

@@ -109,6 +109,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ARegistrationThatEndsInErrorStopsThePolling()
+        {
+            StartAsNewPlayer();
+            Type("textField", "ユウキ");
+            Tap("inputNameView/decideButton");
+            Tap("titleCells/1/button");
+            Tap("titleSelectView/decideButton");
+            EnginePlayer.Tap("inputNameConfirmView/decideButton");
+            foreach (var player in Field<System.Collections.IDictionary>(server, "users").Values) player.GetType().GetField("Register").SetValue(player, 3);
+            Wait(1f);
+            Assert.Equal(PlayerVO.REGISTER_STATUS.ERROR, App.core.player.register_status);
+            Assert.False(Shown("modal/loading"));
+            Assert.Equal("Tutorial", SceneName());
+        }
+
+        [Fact]
         public void ARegistrationInProgressResumesAndTheStockTutorialEndsWithItsStory()
         {
             StartAsNewPlayer();

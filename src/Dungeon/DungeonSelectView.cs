@@ -114,18 +114,16 @@ namespace Scenes.Dungeon
                 
             }
 
-            // An empty dungeon list falls back to the region list with no warning, even for tabs
-            // without regions.
-            if (vo.dungeons.Count != 0)
+            // An empty dungeon list falls back to the region list with no warning; a tab without
+            // regions shows its empty dungeon list with the warning instead.
+            if (vo.dungeons.Count != 0 || !this.dungeonTab.region_flg)
             {
                 dungeonListView.Init(vo.dungeons, scene.sceneAssets, OnClickDungeonCell, scene.ShowDropItemListView, scene.multi_flg);
                 ShowDungeonList();
+                ShowWarningText(!vo.dungeons.Any());
                 if (region != null)
                 {
                     regionDetailView.Init(region, scene.sceneAssets);
-                    // Always false here, since this branch only runs when the dungeon list is
-                    // non-empty.
-                    ShowWarningText(!vo.dungeons.Any());
                 }
             }
             else

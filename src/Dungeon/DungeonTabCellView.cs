@@ -64,6 +64,7 @@ namespace Scenes.Dungeon
 
         public override void Dispose()
         {
+            Destroy(image.sprite);
             image.sprite = null;
         }
     }

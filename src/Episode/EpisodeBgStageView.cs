@@ -45,7 +45,7 @@ namespace Scenes.Episode
 
             foreach (var bg in bgs)
             {
-                GameObject.Destroy(bg);
+                GameObject.Destroy(bg.gameObject);
             }
             bgs = null;
             base.Dispose();
@@ -65,6 +65,7 @@ namespace Scenes.Episode
                 if (command == null)
                 {
                     Debug.LogError("Invalid command: " + content);
+                    continue;
                 }
 
                 yield return commandFunc[command](vo, args);

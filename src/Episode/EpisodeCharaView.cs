@@ -134,7 +134,7 @@ namespace Scenes.Episode
         public IEnumerator DoWalk(Dictionary<string, string> options, Action<int> onInit)
         {
             var toXIndex = int.Parse(options["x"]);
-            var moveTime = float.Parse(options["time"]);
+            var moveTime = float.Parse(options["time"], System.Globalization.CultureInfo.InvariantCulture);
 
             // The callback gets the target index before XIndex is updated.
             onInit(toXIndex);

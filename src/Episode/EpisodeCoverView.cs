@@ -54,6 +54,7 @@ namespace Scenes.Episode
                 if (command == null)
                 {
                     Debug.LogError("Invalid command: " + content);
+                    continue;
                 }
 
                 yield return commandFunc[command](vo, args);

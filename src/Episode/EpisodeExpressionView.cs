@@ -49,9 +49,9 @@ namespace Scenes.Episode {
                 } else {
                     var args = EpisodeUtil.ParseCommandContent(content);
                     var command = args.First().Key;
-                    // This only logs; the lookup below still throws for a null key, and an unknown
-                    // command name throws as well.
-                    if (command == null) Debug.LogError("Invalid command: " + content);
+                    // A null key is logged and skipped; an unknown command name makes the lookup
+                    // below throw.
+                    if (command == null) { Debug.LogError("Invalid command: " + content); continue; }
                     yield return commandFunc[command](vo, args);
                 }
             }
@@ -72,7 +72,7 @@ namespace Scenes.Episode {
         /// </summary>
         IEnumerator DispatchWaitCommand(EpisodeLineVO vo, List<KeyValuePair<string, string>> args) {
             // WAIT は wait={seconds} のフォーマットで記述されるので、value を抽出.
-            yield return new WaitForSeconds(float.Parse(args[0].Value));
+            yield return new WaitForSeconds(float.Parse(args[0].Value, System.Globalization.CultureInfo.InvariantCulture));
         }
 
         IEnumerator DispatchMotionCommand(EpisodeLineVO vo, List<KeyValuePair<string, string>> args) {

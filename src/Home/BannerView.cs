@@ -55,9 +55,9 @@ namespace Scenes.Home
                 StopCoroutine(rotationCoroutine);
                 rotationCoroutine = null;
             }
-            // The count passed in includes every non-null banner, even those skipped in
-            // CreatePages for lacking a texture.
-            rotationCoroutine = RotationBanner(banners.Where(banner => banner != null).Count());
+            // The count passed in is that of the pages built, so a banner skipped in CreatePages
+            // for lacking a texture takes no place in the rotation.
+            rotationCoroutine = RotationBanner(GetAllPages().Count);
             StartCoroutine(rotationCoroutine);
         }
 

@@ -114,10 +114,14 @@ namespace Scenes.Title
 
             App.cri.bgm.PlayTitle();
 
-            // CreateUser runs before LoginUser so a first launch has an account to log into.
+            // CreateUser runs before LoginUser so a first launch has an account to log into. A
+            // refusal of either shows its error and stops the title here, as on WebGL.
+            promise.Catch(ShowError);
             yield return App.Instance.CreateUser(promise);
 
             yield return App.Instance.LoginUser(promise);
+
+            if (promise.isRejected) yield break;
 
             // Listeners are only bound after login, so an early tap before sign-in does nothing.
             gameStartButton.SetListener(() => {

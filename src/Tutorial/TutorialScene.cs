@@ -124,7 +124,7 @@ namespace Scenes.Tutorial
 
         /// <summary>
         /// Polls player data every 0.5 seconds until registration is FINISH; a rejected request
-        /// ends the loop after its error is shown.
+        /// ends the loop after its error is shown, and an ERROR status ends it as Init does.
         /// </summary>
         IEnumerator PlayProgress()
         {
@@ -137,6 +137,13 @@ namespace Scenes.Tutorial
                 yield return App.proxy.player.Init(promise);
 
                 if (promise.isRejected) yield break;
+
+                if (App.core.player.register_status == PlayerVO.REGISTER_STATUS.ERROR)
+                {
+                    App.layer.modal.HideLoading();
+                    PlayError();
+                    yield break;
+                }
 
                 if (App.core.player.register_status == PlayerVO.REGISTER_STATUS.FINISH)
                 {
