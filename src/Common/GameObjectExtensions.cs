@@ -9,7 +9,7 @@ public static class GameObjectExtensions
     /// </summary>
     public static GameObject AddPrefab(this GameObject parent, GameObject prefab)
     {
-        var go = (GameObject)Object.Instantiate(prefab);
+        var go = Object.Instantiate(prefab);
         var siblings = Enumerable.Range(0, parent.transform.childCount).Select(i => parent.transform.GetChild(i).name).ToList();
         var name = prefab.name;
         for (var n = 1; siblings.Contains(name); n++) name = prefab.name + "_" + n;

@@ -60,7 +60,7 @@ namespace Core
         [RuntimeInitializeOnLoadMethod]
         static void OnStart()
         {
-            var go = (GameObject)Instantiate(Resources.Load<GameObject>("App"));
+            var go = Instantiate(Resources.Load<GameObject>("App"));
             go.name = "App";
             DontDestroyOnLoad(go);
             Instance = go.GetComponent<App>();

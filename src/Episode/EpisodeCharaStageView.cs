@@ -144,8 +144,7 @@ namespace Scenes.Episode
         /// </summary>
         public EpisodeCharaView Chara(string targetCode)
         {
-            var chara = charas.FirstOrDefault(c => c.name == targetCode);
-            return chara;
+            return charas.FirstOrDefault(c => c.name == targetCode);
         }
     }
 }

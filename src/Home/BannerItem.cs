@@ -56,8 +56,7 @@ namespace Scenes.Home
 
         Texture2D CreateBannerSprite(Texture2D texture)
         {
-            Texture2D bannerSprite = null;
-            return bannerSprite;
+            return null;
         }
 
         void OnClick(BannerVO vo)

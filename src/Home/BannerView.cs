@@ -77,7 +77,7 @@ namespace Scenes.Home
                     // shows that page blank and unclickable.
                     if (!textures.ContainsKey(banner.banner_file_path)) { continue; }
                     Texture2D texture = textures[banner.banner_file_path];
-                    ((BannerItem)CreatePage(index)).Init(banner, texture, cri);
+                    CreatePage(index).Init(banner, texture, cri);
                     ++index;
                 }
             }
@@ -98,7 +98,7 @@ namespace Scenes.Home
             Image image = toggle.gameObject.FindDeep<Image>("Image");
             if (image != null)
             {
-                image.sprite = (image.sprite = toggle.isOn ? toggleOn : toggleOff);
+                image.sprite = toggle.isOn ? toggleOn : toggleOff;
             }
         }
 

@@ -284,7 +284,7 @@ namespace Scenes.Home
                 // Clears effects from an earlier init so the season effect is not stacked twice.
                 particleLayer.gameObject.RemoveAll();
                 var effectPrefab = sceneAssets.Find<GameObject>(vo.season.effect_path);
-                var effect = Instantiate(effectPrefab) as GameObject;
+                var effect = Instantiate(effectPrefab);
                 effect.transform.SetParent(particleLayer, false);
             }
 

@@ -49,8 +49,7 @@ namespace Scenes.Home
             var paths = new List<string>();
             paths.AddRange(vos.Select(l => l.board_path));
             paths.AddRange(vos.Select(l => l.title_path));
-            paths = paths.Distinct().ToList();
-            return paths;
+            return paths.Distinct().ToList();
         }
 
         public void Init(LoginBonusVO vo, SceneAssets sceneAssets)
