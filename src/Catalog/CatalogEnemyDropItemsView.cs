@@ -37,8 +37,8 @@ namespace Scenes.Catalog
             var view = root.AddPrefab<Core.RewardCellView>(prefab);
             // Cells appear at 80% of the prefab's size.
             view.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
-            var frameSprite = assets.Find<Sprite>(reward.icon_path);
-            view.Init(reward, frameSprite);
+            var iconSprite = assets.Find<Sprite>(reward.icon_path);
+            view.Init(reward, iconSprite);
             view.Show();
             view.ShowBg();
             view.ShowFrame();

@@ -54,31 +54,31 @@ namespace Scenes.Gacha
     /// </summary>
     private CutInEffectPlayer CreateEffectPlayer(GachaResultVO vo)
     {
-      var vo1 = vo.GetRewardForView();
-      if (vo1.IsUnitPiece())
+      var rewardVO = vo.GetRewardForView();
+      if (rewardVO.IsUnitPiece())
       {
        
         var introduction = AddPrefab<GachaRewardIntroduction>(_unitPieceIntroPrefab);
-        introduction.Init(vo1,_sceneAssets);
+        introduction.Init(rewardVO,_sceneAssets);
         return introduction.effectPlayer;
       }
         
       if (vo.IsNewUnit())
       {
         NewUnitCutIn cutin = AddPrefab<NewUnitCutIn>(_newUnitCutInPrefab);
-        cutin.Init(vo1.code, vo1.avatar_code, vo1.rarity_type, _sceneAssets);
+        cutin.Init(rewardVO.code, rewardVO.avatar_code, rewardVO.rarity_type, _sceneAssets);
         return cutin.effectPlayer;
       }
       if (vo.HasUnitEvolved())
       {
-        EvolveUnitCutIn introducer = AddPrefab<EvolveUnitCutIn>(_evolveUnitCutInPrefab);
-        introducer.Init(vo1.code, vo1.avatar_code, vo.before_rarity_type, vo.after_rarity_type, _sceneAssets);
-        introducer.SetLevel(vo.before_max_level, vo.after_max_level);
-        return introducer.effectPlayer;
+        EvolveUnitCutIn cutin = AddPrefab<EvolveUnitCutIn>(_evolveUnitCutInPrefab);
+        cutin.Init(rewardVO.code, rewardVO.avatar_code, vo.before_rarity_type, vo.after_rarity_type, _sceneAssets);
+        cutin.SetLevel(vo.before_max_level, vo.after_max_level);
+        return cutin.effectPlayer;
       }
 
-      GachaRewardIntroduction intro = AddPrefab<GachaRewardIntroduction>(GetOtherIntroductionPrefab(vo1));
-      intro.Init(vo1,_sceneAssets);
+      GachaRewardIntroduction intro = AddPrefab<GachaRewardIntroduction>(GetOtherIntroductionPrefab(rewardVO));
+      intro.Init(rewardVO,_sceneAssets);
       return intro.effectPlayer;
     }
 

@@ -37,8 +37,8 @@ namespace Scenes.Home
             {
                 // The rect covers the whole texture, so a 600x200 texture gives a 600x200 sprite.
                 // The pivot is at the bottom-left corner (Vector2.zero).
-                var spriteScale = new Rect(0, 0, texture.width, texture.height);
-                bannerImage.sprite = Sprite.Create(texture, spriteScale, Vector2.zero);
+                var rect = new Rect(0, 0, texture.width, texture.height);
+                bannerImage.sprite = Sprite.Create(texture, rect, Vector2.zero);
                 // vo is captured in the closure. Each Init call replaces the listener, so a click
                 // always uses the most recent banner data.
                 bannerButton.SetListener(() =>

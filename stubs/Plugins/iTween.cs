@@ -28,7 +28,7 @@ public class iTween : MonoBehaviour
         var elapsed = 0f;
         while (true)
         {
-            var t = duration <= 0f ? 1f : Mathf01(elapsed / duration);
+            var t = duration <= 0f ? 1f : Clamp01(elapsed / duration);
             if (onUpdate != null) target.SendMessage(onUpdate, from + (to - from) * t);
             if (t >= 1f) break;
             yield return null;
@@ -39,7 +39,7 @@ public class iTween : MonoBehaviour
         Destroy(this);
     }
 
-    static float Mathf01(float value)
+    static float Clamp01(float value)
     {
         return value < 0f ? 0f : value > 1f ? 1f : value;
     }
