@@ -17,7 +17,7 @@ namespace Scenes.Battle
         /// <summary>
         /// Starts a battle in the dungeon with the units and supports given.
         /// </summary>
-        public static void LoadAndStartBatle(int dungeonCode, List<int> unitIds, List<int> supportIds)
+        public static void LoadAndStartBattle(int dungeonCode, List<int> unitIds, List<int> supportIds)
         {
             LoadScene("Battle", baseScene => { }, SceneMode.RemoveAllScenes);
         }

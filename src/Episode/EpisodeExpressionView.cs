@@ -40,12 +40,12 @@ namespace Scenes.Episode {
             var contents = EpisodeUtil.ParseLineContent(vo.content);
             // Only the first text part of a line clears the balloon; later text parts append to
             // what is already shown.
-            var begining = true;
+            var beginning = true;
 
             foreach (var content in contents) {
                 if (!EpisodeUtil.IsCommandContent(content)) {
-                    yield return DispatchTextContent(vo, content, begining);
-                    begining = false;
+                    yield return DispatchTextContent(vo, content, beginning);
+                    beginning = false;
                 } else {
                     var args = EpisodeUtil.ParseCommandContent(content);
                     var command = args.First().Key;
@@ -58,8 +58,8 @@ namespace Scenes.Episode {
         }
 
 
-        IEnumerator DispatchTextContent(EpisodeLineVO vo, string content, bool begining) {
-            yield return View.serifStage.DoSerif(vo, content, begining);
+        IEnumerator DispatchTextContent(EpisodeLineVO vo, string content, bool beginning) {
+            yield return View.serifStage.DoSerif(vo, content, beginning);
         }
 
         IEnumerator DispatchShowCommand(EpisodeLineVO vo, List<KeyValuePair<string, string>> args) {

@@ -79,15 +79,15 @@ namespace Scenes.Episode {
         /// A target code with no character on stage means narration, which clears every speaker
         /// balloon. A speaker hides the narrator and uses the balloon at its character's XIndex.
         /// </summary>
-        public IEnumerator DoSerif(EpisodeLineVO vo, string content, bool begining) {
+        public IEnumerator DoSerif(EpisodeLineVO vo, string content, bool beginning) {
             var chara = view.charaStage.Chara(vo.target_code);
             if (chara == null) {
                 ResetAllSerif();
-                yield return narratorBase.DoNarrator(vo, content, begining);
+                yield return narratorBase.DoNarrator(vo, content, beginning);
             } else {
                 narratorBase.SetActive(false);
                 ChangeOtherSerifs(chara.XIndex);
-                yield return serifBases[chara.XIndex].DoSerif(vo, content, begining, chara.vo.unit_name);
+                yield return serifBases[chara.XIndex].DoSerif(vo, content, beginning, chara.vo.unit_name);
             }
         }
     }

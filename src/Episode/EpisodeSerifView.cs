@@ -32,17 +32,17 @@ namespace Scenes.Episode {
             gameObject.SetActive(false);
         }
 
-        public IEnumerator DoSerif(EpisodeLineVO vo, string content, bool begining, string unitName) {
+        public IEnumerator DoSerif(EpisodeLineVO vo, string content, bool beginning, string unitName) {
             this.unitName.text = unitName;
 
             yield return PlaySerifBg(vo);
-            if (begining) displayText = string.Empty;
+            if (beginning) displayText = string.Empty;
             yield return PlaySerif(content);
         }
 
-        public IEnumerator DoNarrator(EpisodeLineVO vo, string content, bool begining) {
+        public IEnumerator DoNarrator(EpisodeLineVO vo, string content, bool beginning) {
             yield return PlayNarratorBg(vo);
-            if (begining) displayText = string.Empty;
+            if (beginning) displayText = string.Empty;
             yield return PlaySerif(content);
         }
 

@@ -161,7 +161,7 @@ namespace Scenes.Home
             bannerTextures = new Dictionary<string, Texture2D>();
 
             yield return sceneAssets.Load(BuildPrefabAssetNames(vo));
-            yield return sceneAssets.LoadAssetsFromBundle(AssetBundles.Paths.title_icon, BuildTitleIConAssetNames(), typeof(Sprite));
+            yield return sceneAssets.LoadAssetsFromBundle(AssetBundles.Paths.title_icon, BuildTitleIconAssetNames(), typeof(Sprite));
             yield return LoadEventItemAssetsInternal(vo.event_items);
 
             if (!vo.player.next_achievement.IsNull())
@@ -219,7 +219,7 @@ namespace Scenes.Home
             return list;
         }
 
-        List<string> BuildTitleIConAssetNames()
+        List<string> BuildTitleIconAssetNames()
         {
             return new List<string>() { App.core.player.title.icon_path };
         }

@@ -65,7 +65,7 @@ namespace Scenes.Tutorial
                     App.cri.bgm.CueSheetPlay("name_entry01");
                     // Unloads the previous cue sheet after the new BGM starts.
                     App.cri.bgm.UnloadLastCueSheet();
-                    ShowInpurNameView();
+                    ShowInputNameView();
                     break;
                 case PlayerVO.REGISTER_STATUS.PROGRESS:
                     App.cri.bgm.CueSheetPlay("name_entry01");
@@ -84,7 +84,7 @@ namespace Scenes.Tutorial
             }
         }
 
-        private void ShowInpurNameView()
+        private void ShowInputNameView()
         {
             App.proxy.player.InitialTitles()
             .Done(vo =>
@@ -187,11 +187,11 @@ namespace Scenes.Tutorial
                         {
                             ShowTutorialView(() =>
                             {
-                                BattleScene.LoadAndStartBatle(vo.dungeon_code,
+                                BattleScene.LoadAndStartBattle(vo.dungeon_code,
                                  new List<int>(), new List<int>());
                             });
                         }else {
-                            BattleScene.LoadAndStartBatle(vo.dungeon_code,
+                            BattleScene.LoadAndStartBattle(vo.dungeon_code,
                             new List<int>(), new List<int>());
                         }
                         break;
