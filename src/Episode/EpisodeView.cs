@@ -55,10 +55,10 @@ namespace Scenes.Episode {
 
         public void Init(EpisodeResVO vo, SceneAssets assets, System.Action onFinish) {
             this.vo = vo.episode;
-            // A reward whose content_type is 0 counts as no reward, and the reward screen is
+            // A reward whose content_type is None counts as no reward, and the reward screen is
             // skipped.
             if (vo.reward != null
-                && vo.reward.content_type != 0) {
+                && vo.reward.content_type != RewardType.None) {
                 reward = vo.reward;
             } else {
                 reward = null;
