@@ -10,9 +10,6 @@ namespace Scenes.Battle
 		Image face;
 		[SerializeField]
 		Text skillName;
-		public BattleEnemySkillName()
-		{
-		}
 		public void SetData(EnemyUnit unit, SceneAssets assets)
 		{
 			face.sprite = assets.Find<Sprite>(unit.face_icon_path);

@@ -17,10 +17,6 @@ namespace Scenes.Weapon
         [SerializeField]
         private Text bronze;
 
-        public WeaponEnhanceCurrencyView()
-        {
-        }
-
         /// <summary>
         /// Throws on a null record; it only sets label text, so it also works while the panel is
         /// hidden.
