@@ -84,10 +84,10 @@ namespace AssetBundles
         public static Object LoadAsset(string bundleName, string assetName, Type type)
         {
             var path = Path.Combine(CachePath, bundleName);
+            if (!File.Exists(path)) return null;
             AssetBundle bundle;
-            if (!loaded.TryGetValue(path, out bundle) || !File.Exists(path))
+            if (!loaded.TryGetValue(path, out bundle))
             {
-                if (!File.Exists(path)) return null;
                 bundle = AssetBundle.LoadFromFile(path);
                 loaded[path] = bundle;
             }
